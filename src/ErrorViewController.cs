@@ -1,0 +1,43 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class ErrorViewController : MonoBehaviour {
+
+	public Text Text1;
+	public Text Text2;
+	public Text Text3;
+
+	// Use this for initialization
+	void Start () 
+	{
+	}
+
+	/// <summary>
+	/// Text1 holds the title and Text2 and Text3 the two message lines. The view is shown only
+	/// after all three are filled.
+	/// </summary>
+	public void ShowError(string title, string text1, string text2)
+	{
+		Text1.text = title;
+		Text2.text = text1;
+		Text3.text = text2;
+		SetViewVisible(true);
+	}
+
+	public void ShowNoAdsError()
+	{
+		ShowError("NO ADS","OR","INTERNET CONNECTION");
+	}
+
+	public void SetViewVisible(bool state) 
+	{
+		// Toggles the whole object, so its children are hidden too.
+		gameObject.active = state;
+	}
+
+	public void errorClose() 
+	{
+		Debug.Log("ErrorClose");
+		SetViewVisible(false);
+	}
+}

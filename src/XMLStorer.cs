@@ -1,0 +1,126 @@
+using UnityEngine;
+using UIEditor.Util;
+using UIEditor.Node;
+using System;
+using System.Xml;
+using System.Linq;
+
+/// <summary>
+/// Writes a Transform tree as nested GameObject/Component/Property elements that XMLLoader reads
+/// back.
+/// </summary>
+public class XMLStorer
+{
+
+	public struct DateFormat
+	{
+		public static string  DMY = "dd.MM.yy";
+		public static string YMD = "yy.MM.dd";
+		public static string MDY = "MM/dd/yy";
+	};
+	
+	private XmlDocument _doc;
+
+	/// <summary>
+	/// Derived or scene-bound properties that would be redundant or fail on reload. The loader has
+	/// its own, shorter skip list.
+	/// </summary>
+	private readonly string[] ignoreProperties = new string[] { "hideFlags", "lightmapIndex", "lightmapTilingOffset", "useLightProbes", "useGUILayout", "eulerAngles", "localEulerAngles", "right", "up", "forward", "rotation", "position", "parent", "material", "materials","sharedMaterial","sharedMaterials"};
+
+	public XMLStorer(){
+
+	}
+
+	public void SaveXML(Transform rootTransform, string filePath){
+		_doc = new XmlDocument ();
+
+		AppendHeader ();
+
+		XmlElement elem = _doc.DocumentElement;
+		Store(ref elem, rootTransform); // "/GameObject"
+		_doc.Save (filePath);
+	}
+
+	private void AppendHeader(){
+
+        string yymmdd = DateTime.Now.Date.ToString(DateFormat.YMD);
+
+        string time = DateTime.Now.ToString("HH:mm:ss");
+		
+        // The loader reads the version from ver="..." here. It is written as the float 2, which
+        // prints as "2".
+        XmlProcessingInstruction procInstruction = _doc.CreateProcessingInstruction("Meta","date=\""+yymmdd+" "+time+"\" ver=\""+2f+"\" ");
+
+        _doc.AppendChild(procInstruction);
+
+	}
+
+    private void ParseComponent(ref XmlElement rootElem, object component)
+    {
+        // The Id attribute goes on the GameObject element, not on the Component.
+        if (component is VisualNode)
+        {
+            var node = component as VisualNode;
+            if (node != null)
+            {
+                AddAttribute(ref rootElem, "Id", node.Uid);
+            }
+        }
+
+        XmlElement propertyComponent = AddNode(ref rootElem, "Component");
+        Type objectType = component.GetType();
+        AddAttribute(ref propertyComponent, "Name", objectType.Name);
+        
+
+        foreach (System.Reflection.PropertyInfo property in Reflection.FindProperties(component))
+        {
+            if (ignoreProperties != null && ignoreProperties.Contains(property.Name))
+            {
+                continue;
+            }
+            XmlElement element = AddNode(ref propertyComponent, "Property");
+            AddAttribute(ref element, "Name", property.Name);
+            this.ParseValue(ref element, property.GetValue(component, null));
+        }
+    }
+
+	private void ParseValue(ref XmlElement rootElem, object value){
+		Debug.Log ("Error runing XMLStorer");
+	}
+
+	private void AddAttribute(ref XmlElement elem, string name, string value){
+		XmlAttribute emptyAttribute = _doc.CreateAttribute (name);
+		emptyAttribute.Value = value;
+		elem.Attributes.Append (emptyAttribute);
+	}
+
+	private XmlElement AddNode(ref XmlElement parent,string name){
+		XmlElement sub = _doc.CreateElement(name);
+		// A null parent means the document has no root yet, so the first GameObject element
+		// becomes the document element.
+		if (parent == null) {
+			_doc.AppendChild(sub);
+		} else {
+			parent.AppendChild(sub);
+		}
+		
+		return sub;
+	}
+
+
+	private void Store(ref XmlElement rootElem, Transform transform){
+
+		Component[] comps;
+		comps = transform.GetComponents(typeof(Component));
+
+		XmlElement propertyNode = AddNode(ref rootElem, "GameObject");
+		AddAttribute (ref propertyNode, "Name",transform.name);
+		foreach (Component component in comps) {
+			ParseComponent (ref propertyNode, component);
+		}
+		
+		foreach (Transform child in transform) {
+			Store(ref propertyNode, child);
+		}    
+	}
+}
