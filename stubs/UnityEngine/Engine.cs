@@ -50,7 +50,7 @@ namespace UnityEngine
 
         public static void Reset(string persistentDataPath, string dataPath, int screenWidth, int screenHeight, int seed)
         {
-            foreach (var go in live.ToArray()) go.destroyed = true;
+            foreach (var go in live.ToArray()) { go.destroyed = true; foreach (var c in go.components) c.destroyed = true; }
             live.Clear(); coroutines.Clear(); toDestroy.Clear(); loads.Clear(); scenes.Clear(); Errors.Clear();
             pendingLevel = null; quitRequested = false; building = 0;
             Time.time = 0; Time.frameCount = 0; Time.deltaTime = 1f / 30f; levelLoadTime = 0;
@@ -63,6 +63,7 @@ namespace UnityEngine
             Resources.Clear();
             Input.Clear();
             PlayerPrefs.Reload();
+            Social.Clear();
         }
 
         public static void RegisterScene(int index, Action build) { scenes[index] = build; }

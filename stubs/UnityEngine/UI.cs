@@ -1,4 +1,4 @@
-// Stand-in for Unity's uGUI (UnityEngine.UI: UIBehaviour, Graphic, MaskableGraphic, Text, Image, Selectable, Button;
+// Stand-in for the Unity engine's uGUI (UnityEngine.UI: UIBehaviour, Graphic, MaskableGraphic, Text, Image, Selectable, Button;
 // UnityEngine.Events: UnityEvent, UnityAction): nothing is drawn or raycast; the components keep what the game sets
 // and reads back (text, sprite, colour, interactable), and Button.onClick calls its listeners when invoked.
 using System;

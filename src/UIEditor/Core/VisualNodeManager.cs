@@ -7,7 +7,6 @@ using UIEditor.Node;
 
 using UIEditor.Act;
 
-using UIEditor.Event;
 using UnityEngine;
 
 namespace UIEditor.Core

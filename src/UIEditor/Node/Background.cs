@@ -1,6 +1,5 @@
 using UnityEngine;
 using UIEditor.Util;
-using UIEditor.Core.Command;
 using UIEditor.Core;
 
 namespace UIEditor.Node

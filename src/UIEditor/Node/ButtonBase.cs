@@ -218,7 +218,7 @@ namespace UIEditor.Node
 		{
 			if (IsTouchable && IsVisible && IsPointInBound (touchPoint)) {
 				SetStateTouch (ButtonState.Pressed);
-				if (ActionTouchEvent == ActionEvent.OnStart) {
+				if (ActionTouchEvent == ActionEvent.OnBegan) {
 					RunCall ();
 				}
 				return true;

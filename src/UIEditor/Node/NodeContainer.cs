@@ -164,8 +164,8 @@ namespace UIEditor.Node
 			List<GameObject> go = GetAllChildren (t, false);
 			if (go != null && go.Count > 0) {
 				List<VisualNode> l = new List<VisualNode>();
-				foreach (GameObject element in go) {
-					VisualNode vn = element.GetComponent<VisualNode>();
+				foreach (GameObject child in go) {
+					VisualNode vn = child.GetComponent<VisualNode>();
 					if (vn != null){
 						l.Add(vn);
 					}
@@ -206,8 +206,8 @@ namespace UIEditor.Node
 			List<VisualNode> sortedList = new List<VisualNode>();
 			if (go != null && go.Count > 0) {
 				List<VisualNode> l = new List<VisualNode> ();
-				foreach (GameObject element in go) {
-					VisualNode vn = element.GetComponent<VisualNode> ();
+				foreach (GameObject child in go) {
+					VisualNode vn = child.GetComponent<VisualNode> ();
 					if (vn != null) {
 						l.Add (vn);
 					}

@@ -155,10 +155,10 @@ namespace UIEditor.Node
 			SetProgress (progress < 0 ? 0 : progress);
 		}
 		////////////////////////////////////////////////////////
-		public void SetSpriteState (UIEditor.ButtonState bs, Sprite sp)
+		public void SetSpriteState (ButtonState bs, Sprite sp)
 		{ mapPimpSprite.Add (bs, sp); }
 		////////////////////////////////////////////////////////	
-		public override void ReCalculationBound (UIEditor.ButtonState bs)
+		public override void ReCalculationBound (ButtonState bs)
 		{
 			// The touch area comes from the background sprite, not the thumb. With no background
 			// sprite the bound is left unchanged.
@@ -169,20 +169,20 @@ namespace UIEditor.Node
 			}
 		}
 		////////////////////////////////////////////////////////
-		public Sprite SpriteInState (UIEditor.ButtonState bs)
+		public Sprite SpriteInState (ButtonState bs)
 		{
 			if (mapPimpSprite.IsValueSetForKey (bs))
 				return mapPimpSprite [bs];
 			return null;
 		}
 		////////////////////////////////////////////////////////
-		public override void RemoveState (UIEditor.ButtonState bs)
+		public override void RemoveState (ButtonState bs)
 		{ mapPimpSprite.Remove(bs); }
 		////////////////////////////////////////////////////////		
-		protected override bool HaveState (UIEditor.ButtonState bs)
+		protected override bool HaveState (ButtonState bs)
 		{ return SpriteInState (bs) != null; }
 		////////////////////////////////////////////////////////
-		protected override bool SetState (UIEditor.ButtonState bs)
+		protected override bool SetState (ButtonState bs)
 		{
 			if (pimp != null && HaveState (bs)) {
 				pimp.sprite = SpriteInState (bs);

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using UIEditor.Export;
 using UIEditor.Node;
 using UIEditor.Core;
 

@@ -105,7 +105,7 @@ namespace UIEditor.Util
 		/// types go through Convert.ChangeType. Unity types are parsed from their default text
 		/// form, and anything else yields null.
 		/// </summary>
-		public static object ConverToType(object obj, Type type)
+		public static object ConverToType(this object obj, Type type)
 		{
 			if (obj == null)
 				return null;
