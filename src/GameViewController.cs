@@ -6,7 +6,6 @@ using UIEditor;
 using UIEditor.Node;
 using Core;
 using Assets.Sources.Data;
-using Assets.Sources.Data.InAppManager;
 
 public class GameViewController : MonoBehaviour
 {
@@ -854,7 +853,7 @@ public class GameViewController : MonoBehaviour
 		TextCapacity.text = Constant.ConvertNumberToStringByte(capacity);
     }
 
-    public void BarIndicate(bool indicate, float time)
+    public void BarIndicate(bool indicate = true, float time = 0.5f)
     {
         ScoreIndicate(indicate, time);
         LevelIndicate();

@@ -1,5 +1,4 @@
 using UnityEngine;
-using GameManager;
 using ChartboostSDK;
 namespace Ads
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using GameManager;
 namespace Ads
 {
     /// <summary>

@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using GooglePlayGames;
 using OnePF;
-using Game.GameData;
 using Core;
 
 namespace Assets.Sources.Data

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Project settings asset that SettingProjectGo holds.
+/// </summary>
+public class SettingProject : ScriptableObject
+{
+}
