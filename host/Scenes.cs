@@ -53,22 +53,27 @@ namespace Host
             return go;
         }
 
-        /// <summary>Gives each empty inspector reference (Text, Image, Button, RectTransform, GameObject, Sprite)
-        /// a fresh child object named after the field, as the scene file would hold it.</summary>
-        public static T Fill<T>(T c) where T : Component
+        /// <summary>Gives each empty inspector reference (Text, Image, Button, RectTransform, GameObject, Sprite, or a
+        /// game component of the given types) a fresh child object named after the field, as the scene file would hold it.
+        /// Those objects carry an Animation (images an Animator, plain objects an Image) for the clips the code plays on them.</summary>
+        public static T Fill<T>(T c, params Type[] gameTypes) where T : Component
         {
             for (var t = c.GetType(); t != null && t.Assembly != typeof(Component).Assembly; t = t.BaseType)
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
-                    var cur = f.GetValue(c) as UnityEngine.Object;
-                    if (cur != null) continue;
-                    object value = null;
+                    if (f.GetValue(c) is UnityEngine.Object cur && cur != null) continue;
                     var ft = f.FieldType;
-                    if (ft == typeof(GameObject)) value = Child(c.gameObject, f.Name);
-                    else if (ft == typeof(RectTransform)) value = Child(c.gameObject, f.Name).transform;
-                    else if (ft == typeof(Sprite)) value = new Sprite { name = f.Name };
-                    else if (ft == typeof(Text) || ft == typeof(Image) || ft == typeof(Button)) value = Child(c.gameObject, f.Name).AddComponent(ft);
+                    object value = null;
+                    if (ft == typeof(Sprite)) value = new Sprite { name = f.Name };
+                    else if (ft == typeof(GameObject) || ft == typeof(RectTransform) || (ft.Assembly == typeof(Component).Assembly && typeof(Component).IsAssignableFrom(ft) && !ft.IsAbstract && ft != typeof(Transform) || gameTypes.Contains(ft)))
+                    {
+                        var go = Child(c.gameObject, f.Name);
+                        go.AddComponent<Animation>();
+                        value = ft == typeof(GameObject) ? go : ft == typeof(RectTransform) ? (object)go.transform : go.AddComponent(ft);
+                        if (ft == typeof(Image)) go.AddComponent<Animator>();
+                        if (ft == typeof(GameObject) || ft == typeof(RectTransform)) go.AddComponent<Image>();
+                    }
                     if (value != null) f.SetValue(c, value);
                 }
             return c;

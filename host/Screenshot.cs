@@ -11,7 +11,11 @@ namespace Host
         {
             var sb = new StringBuilder();
             sb.AppendLine("== scene " + Application.loadedLevel + " at " + Time.time.ToString("F1") + " s");
-            foreach (var go in Engine.Live().Where(g => g.activeInHierarchy))
+            var grid = Application.loadedLevel == 2 ? Core.Grid.Instance : null;
+            if (grid != null && grid.Cells.Count > 0)
+                for (int y = 0; y < grid.Cells[0].Count; y++)
+                    sb.AppendLine("| " + string.Join(" ", grid.Cells.Select(col => Cell(col[y]).PadLeft(4))) + " |");
+            foreach (var go in Engine.Live().Where(g => g.activeInHierarchy && !InCell(g.transform)))
             {
                 foreach (var t in go.GetComponents<UnityEngine.UI.Text>())
                     if (!string.IsNullOrEmpty(t.text)) sb.AppendLine(go.name + ": " + t.text);
@@ -20,5 +24,9 @@ namespace Host
             }
             return sb.ToString();
         }
+
+        static bool InCell(Transform t) { return t != null && (t.GetComponent<Node.Cell>() != null || InCell(t.parent)); }
+
+        static string Cell(Node.Cell c) { return c.level > 0 ? c.textMesh.text + c.textMesh2.text.Substring(0, 1) : "."; }
     }
 }

@@ -41,6 +41,7 @@ namespace UnityEngine
         internal static float levelLoadTime;
         internal static bool quitRequested;
         static int building;
+        internal static bool buildingAsset;
 
         /// <summary>Seconds a LoadLevelAsync takes in simulated time.</summary>
         public static float AsyncLoadSeconds = 1.5f;
@@ -86,6 +87,14 @@ namespace UnityEngine
             if (building == 0)
                 foreach (var go in live.ToArray())
                     if (go.transform.parent == null) Awaken(go);
+        }
+
+        /// <summary>Builds an asset such as a prefab: its objects are not in the scene and wake only as copies.</summary>
+        public static void BuildAsset(Action build)
+        {
+            buildingAsset = true;
+            try { build(); }
+            finally { buildingAsset = false; }
         }
 
         public static IEnumerable<GameObject> Live() { return live.Where(g => !g.destroyed).ToArray(); }
@@ -168,7 +177,7 @@ namespace UnityEngine
 
         internal static void Added(Component c)
         {
-            if (building == 0 && c.go.activeInHierarchy) Wake(c);
+            if (building == 0 && !c.go.isAsset && c.go.activeInHierarchy) Wake(c);
         }
         static void Wake(Component c)
         {
@@ -260,6 +269,7 @@ namespace UnityEngine
         {
             Errors.Add(e);
             Debug.LogException(e);
+            Console.Error.WriteLine(e.StackTrace);
         }
 
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string name)

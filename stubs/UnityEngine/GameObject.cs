@@ -8,7 +8,7 @@ namespace UnityEngine
     public sealed class GameObject : Object
     {
         internal readonly List<Component> components = new List<Component>();
-        internal bool activeSelfFlag = true, keepOnLoad;
+        internal bool activeSelfFlag = true, keepOnLoad, isAsset;
         Transform transformComponent;
 
         public GameObject() : this("New Game Object") { }
@@ -24,7 +24,7 @@ namespace UnityEngine
             transformComponent.go = this;
             transformComponent.awoken = true;
             components.Add(transformComponent);
-            Engine.Register(this);
+            if (Engine.buildingAsset) isAsset = true; else Engine.Register(this);
         }
 
         public Transform transform { get { return transformComponent; } }
