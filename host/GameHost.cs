@@ -23,7 +23,7 @@ namespace Host
         }
 
         /// <summary>The game's shipped data (Resources, Raw): src/Assets, found from the program's folder up.</summary>
-        static string AssetsFolder()
+        public static string AssetsFolder()
         {
             for (var dir = new DirectoryInfo(AppContext.BaseDirectory); dir != null; dir = dir.Parent)
                 if (Directory.Exists(Path.Combine(dir.FullName, "src", "Assets")))

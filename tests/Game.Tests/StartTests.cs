@@ -8,22 +8,6 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>Runs the program as the host does, on a fresh data folder.</summary>
-    public abstract class HostTest : IDisposable
-    {
-        protected readonly string Data = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
-        protected GameHost Host;
-
-        protected GameHost Start(int width = 720, int height = 1280) { return Host = new GameHost(Data, width, height); }
-        protected void Run(params string[] commands) { foreach (var c in commands) Host.Execute(c); }
-        protected static string TextOf(string name) { return GameObject.Find(name).GetComponent<Text>().text; }
-
-        public void Dispose()
-        {
-            try { Directory.Delete(Data, true); } catch (IOException) { }
-        }
-    }
-
     public class StartTests : HostTest
     {
         [Fact]
