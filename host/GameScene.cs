@@ -15,7 +15,6 @@ namespace Host
     {
         public static void Build()
         {
-            RegisterAssets();
             Camera();
             var canvas = new GameObject("Canvas", typeof(RectTransform));
 
@@ -33,7 +32,7 @@ namespace Host
             main.game_VC = Fill(Child(views, "GameView").AddComponent<GameViewController>());
             main.hint_VC = Hints(views);
             main.option_VC = Fill(Child(views, "OptionsView").AddComponent<OptionsViewController>());
-            main.option_VC.gameObject.AddComponent<VisualNode>();
+            main.option_VC.gameObject.AddComponent<VisualNode>().IsVisible = false;
             main.error_VC = Fill(Child(views, "ErrorView").AddComponent<ErrorViewController>());
             main.endGame_VC = Fill(Child(views, "EndGameView").AddComponent<EndGameViewController>());
             main.endGame_VC.gameObject.AddComponent<VisualNode>();
@@ -45,6 +44,7 @@ namespace Host
             main.needUpdate_vc = Child(views, "NeedUpdateView").AddComponent<NeedUpdateViewController>();
             var ads = Child(views, "adManager");
             Fill(ads.AddComponent<AdManager>());
+            main.adManager = ads;
             Fill(main);
             foreach (var popup in new Component[] { main.hint_VC, main.error_VC, main.endGamePromo_VC, main.update_VC, main.rateUs_VC, main.needUpdate_vc })
                 popup.gameObject.SetActive(false);
@@ -61,14 +61,17 @@ namespace Host
             Child(canvas, "ByteSpeedText").AddComponent<Text>();
             Child(canvas, "ByteEnergyText").AddComponent<Text>();
             Child(canvas, "ShopArrow");
-            Fill(idle.AddComponent<Idle>());
+            Fill(idle.AddComponent<Idle>()).ByteEnergyPanel.sizeDelta = new Vector2(400, 40);
             var missions = Child(canvas, "MissionControler");
             missions.AddComponent<Animation>();
             missions.AddComponent<Image>();
             var mc = Fill(missions.AddComponent<MissionControler>(), typeof(Mission));
             mc.missions = new[] { mc.cellLevel, mc.combo, mc.idleItem };
             Farm(canvas);
-            Fill(Child(canvas, "PromoView").AddComponent<PromoViewController>());
+            var promo = Child(canvas, "PromoView").AddComponent<PromoViewController>();
+            promo.promoBanner = Child(canvas, "promoBanner");
+            Fill(promo);
+            new GameObject("SaveFieldCamera").AddComponent<Camera>().gameObject.AddComponent<SaveFieldCamera>();
         }
 
         static HintViewController Hints(GameObject views)
@@ -119,7 +122,6 @@ namespace Host
             energyBuff1.nextItem = energyBuff2;
             energyBuff2.nextItem = Item("EnergyBuffSoon", ShopItemType.EnergyBuff, 0, 0, 0, 0, 0, 0, 99);
             shop.shopItems = new List<ShopItem> { energy, device1, buff1, device2, buff2, energyBuff1, energyBuff2 };
-            foreach (var hidden in new[] { device2, buff1, buff2, energyBuff2, energyBuff2.nextItem }) hidden.gameObject.SetActive(false);
             var boost = Child(content, "Boost").AddComponent<ShopBoost>();
             boost.ValueCoef = 0.5f; boost.CoinsPrice = 5;
             shop.boostItem = Fill(boost);
@@ -141,12 +143,13 @@ namespace Host
         }
 
         /// <summary>The cell prefab, the capacity icons (blank placeholders) and the clips whose events call methods.</summary>
-        static void RegisterAssets()
+        public static void RegisterAssets()
         {
             Resources.Register("Prefabs/" + Constant.CellPrefabName, CellPrefab);
             AnimationClip.Register("AppearShineGrid", 1f, false, (0.1f, "StartShineAnimation"));
             AnimationClip.Register("UpdateLevelCell", 0.5f, false, (0.25f, "changeCellNextLevel"), (0.49f, "FinishUpdateLevelAnimation"));
             AnimationClip.Register("DecreaseLevelCell", 0.5f, false, (0.25f, "changeCellPreLevel"));
+            AnimationClip.Register("ShopVisible", 0.5f, false, (0f, "OnVisible"));
             AnimationClip.Register("DeleteCell", 0.5f, false, (0.49f, "FinishDeleteAnimation"));
             foreach (var loop in new[] { "FearCell", "BlinkAlphaCell", "BlinkAlphaCellBack" })
                 AnimationClip.Register(loop, 0.5f, true, (0.49f, "endLoopAnimation"));

@@ -15,6 +15,7 @@ namespace Host
             Engine.RegisterScene(0, previewer ? (Action)Previewer : Splash);
             Engine.RegisterScene(1, Loading);
             Engine.RegisterScene(2, GameScene.Build);
+            GameScene.RegisterAssets();
         }
 
         static void Splash()
@@ -34,7 +35,7 @@ namespace Host
 
         static void Previewer()
         {
-            Camera();
+            PreviewerScene.Build();
         }
 
         public static Camera Camera()

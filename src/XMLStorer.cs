@@ -25,7 +25,7 @@ public class XMLStorer
 	/// Derived or scene-bound properties that would be redundant or fail on reload. The loader has
 	/// its own, shorter skip list.
 	/// </summary>
-	private readonly string[] ignoreProperties = new string[] { "hideFlags", "lightmapIndex", "lightmapTilingOffset", "useLightProbes", "useGUILayout", "eulerAngles", "localEulerAngles", "right", "up", "forward", "rotation", "position", "parent", "material", "materials","sharedMaterial","sharedMaterials"};
+	private readonly string[] ignoreProperties = new string[] { "hideFlags", "lightmapIndex", "lightmapTilingOffset", "useLightProbes", "useGUILayout", "eulerAngles", "localEulerAngles", "right", "up", "forward", "rotation", "position", "parent", "material", "materials","sharedMaterial","sharedMaterials", "LanguageText"};
 
 	public XMLStorer(){
 
@@ -78,14 +78,48 @@ public class XMLStorer
             {
                 continue;
             }
+            // Nothing is written for an empty value or a delegate: the loader keeps what the
+            // component starts with.
+            object value = property.GetValue(component, null);
+            if (value == null || value is Delegate)
+            {
+                continue;
+            }
             XmlElement element = AddNode(ref propertyComponent, "Property");
             AddAttribute(ref element, "Name", property.Name);
-            this.ParseValue(ref element, property.GetValue(component, null));
+            this.ParseValue(ref element, value);
         }
     }
 
+	/// <summary>
+	/// Writes a value as XMLLoader reads it: a map as Item elements with a Key attribute
+	/// (Type="Map"), a list as Item elements (Type="List"), anything else as its text. A VisualNode
+	/// is written as its Uid and marks the property ValueType="UID".
+	/// </summary>
 	private void ParseValue(ref XmlElement rootElem, object value){
-		Debug.Log ("Error runing XMLStorer");
+		if (value is IMap) {
+			AddAttribute (ref rootElem, "Type", "Map");
+			foreach (var pair in ((IMap)value).ToDictionary()) {
+				XmlElement item = AddNode (ref rootElem, "Item");
+				AddAttribute (ref item, "Key", pair.Key.ToString ());
+				item.InnerText = ValueText (rootElem, pair.Value);
+			}
+		} else if (value is System.Collections.IList) {
+			AddAttribute (ref rootElem, "Type", "List");
+			foreach (object element in (System.Collections.IList)value) {
+				AddNode (ref rootElem, "Item").InnerText = ValueText (rootElem, element);
+			}
+		} else {
+			rootElem.InnerText = ValueText (rootElem, value);
+		}
+	}
+
+	private string ValueText(XmlElement property, object value){
+		if (value is VisualNode) {
+			property.SetAttribute ("ValueType", "UID");
+			return ((VisualNode)value).Uid;
+		}
+		return value == null ? string.Empty : value.ToString ();
 	}
 
 	private void AddAttribute(ref XmlElement elem, string name, string value){

@@ -105,7 +105,8 @@ namespace Ads
                 try
                 {
 
-                    current_country = new WebClient().DownloadString("http://api.hostip.info/country.php");
+                    // No network here: the request may only answer from the cache, which is empty, so it fails without a connection.
+                    current_country = new WebClient { CachePolicy = new System.Net.Cache.RequestCachePolicy(System.Net.Cache.RequestCacheLevel.CacheOnly) }.DownloadString("http://api.hostip.info/country.php");
                     Debug.Log("AD MANAGER: GetCountry = " + current_country);
                 }
                 catch (Exception e)
@@ -205,8 +206,8 @@ namespace Ads
 
 
         /// <summary>
-        /// Adds one service per network whose flag is 1. Vungle has no flag check here, so it is
-        /// never added. Calling this twice adds every service again, since the list is static.
+        /// Adds one service per network whose flag is 1. Calling this twice adds every service
+        /// again, since the list is static.
         /// </summary>
         public void InitAllAds()
         {
@@ -230,6 +231,8 @@ namespace Ads
             if (GMDataMngr.GameProgress.UnityAdsOn == 1)    { AdsServices.Add(ad_unityads    = new Ad_UnityAds());    }
 
             if (GMDataMngr.GameProgress.TappxOn == 1)       { AdsServices.Add(ad_tappx       = new Ad_Tappx());    }
+
+            if (GMDataMngr.GameProgress.VungleOn == 1)      { AdsServices.Add(ad_vungle      = new Ad_Vungle());      }
 
 
 

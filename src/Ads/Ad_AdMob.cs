@@ -212,11 +212,12 @@ namespace Ads
         }
 
         /// <summary>
-        /// Closing a video calls neither VideoClosed nor LoadVideo, so no waiting time is shortened
-        /// and the next load only starts when ShowVideoAds finds the ad unloaded.
+        /// Closing a video does not call LoadVideo; the next load only starts when ShowVideoAds
+        /// finds the ad unloaded.
         /// </summary>
         public void HandleAdClosed(object sender, System.EventArgs args)
         {
+            AdManager.VideoClosed();
         }
 
         public void HandleAdLeftApplication(object sender, System.EventArgs args)

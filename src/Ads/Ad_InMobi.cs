@@ -19,6 +19,7 @@ namespace Ads
             // The same app id serves both for init and as the placement passed to
             // loadInterstitial.
             InMobiAndroid.init (AdManager._inmobiappid, null);
+            EnableEvents();
             InMobiAndroid.loadInterstitial (AdManager._inmobiappid);
             
             
@@ -57,9 +58,19 @@ namespace Ads
         }
         public void EnableEvents()
         {
+            InMobiAndroidManager.onInterstitialLoadedEvent += onInterstitialLoadedEvent;
+            InMobiAndroidManager.onShowInterstitialScreenEvent += onShowInterstitialScreenEvent;
+            InMobiAndroidManager.onInterstitialInteractionEvent += onInterstitialInteractionEvent;
+            InMobiAndroidManager.onDismissInterstitialScreenEvent += onDismissInterstitialScreenEvent;
+            InMobiAndroidManager.onLeaveApplicationEvent += onLeaveApplicationEvent;
         }
         public void DisableEvents()
         {
+            InMobiAndroidManager.onInterstitialLoadedEvent -= onInterstitialLoadedEvent;
+            InMobiAndroidManager.onShowInterstitialScreenEvent -= onShowInterstitialScreenEvent;
+            InMobiAndroidManager.onInterstitialInteractionEvent -= onInterstitialInteractionEvent;
+            InMobiAndroidManager.onDismissInterstitialScreenEvent -= onDismissInterstitialScreenEvent;
+            InMobiAndroidManager.onLeaveApplicationEvent -= onLeaveApplicationEvent;
         }
         private void onDismissInterstitialScreenEvent() {
 			AdManager.Log("CLOSE: InMobi InterstitialAd");

@@ -3,8 +3,8 @@ using System.Collections.Generic;
 namespace Ads
 {
     /// <summary>
-    /// Video-only Android adapter. SDK events are relayed through the static events below and reach
-    /// AdManager only as log lines.
+    /// Video-only Android adapter. SDK events are relayed through the static events below; the end
+    /// of a video is reported to AdManager as closed.
     /// </summary>
     public class Ad_Vungle : AdBase,IAds
     { 
@@ -91,6 +91,7 @@ namespace Ads
 		public void adFinished()
 		{
 			AdManager.Log ("CLOSE: Vungle Video");
+			AdManager.VideoClosed();
 			if (onAdEndedEvent != null) {
 				onAdEndedEvent();
 			}

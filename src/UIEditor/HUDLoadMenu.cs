@@ -63,6 +63,8 @@ namespace UIEditor
 							GameObject xmlLoader;
 							XMLLoader xmlLoad = new XMLLoader();
 							xmlLoad.Instantiate(_currentDirectory, out xmlLoader);
+							GameObject.Find("MainObject").GetComponent<TestView>().SetViewMngr(xmlLoader);
+							_currentDirectory = System.IO.Directory.GetParent( _currentDirectory ).FullName;
 							Activate(false);
 							return;
 						}

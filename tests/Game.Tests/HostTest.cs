@@ -20,6 +20,7 @@ namespace Game.Tests
         protected GameHost Start(int width = 720, int height = 1280)
         {
             Engine.Reset(Data, GameHost.AssetsFolder(), width, height, GameHost.Seed);
+            Scenes.Register(false);
             FreshStatics();
             return Host = new GameHost(Data, width, height);
         }

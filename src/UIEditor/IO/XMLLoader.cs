@@ -162,9 +162,10 @@ public class XMLLoader : MonoBehaviour
 
 		_scriptVersion = System.Text.RegularExpressions.Regex.Match (processing.Data, "ver=\"(?<ver>.*?)\"").Groups["ver"].Value;
 
-		// rootTransform is passed by value and never assigned here, so this method always returns
-		// null. Callers cannot get the root from the out parameter.
-		ReadXmlNode (_xmlDocument.DocumentElement,rootTransform);
+		// The tree is built inactive, so every Awake sees its children and its stored properties;
+		// it wakes before the links are resolved, because only active nodes are found by Uid.
+		rootTransform = ReadXmlNode (_xmlDocument.DocumentElement, null);
+		rootTransform.SetActive (true);
 		
 		AssertObjectLinks ();
 
@@ -174,7 +175,7 @@ public class XMLLoader : MonoBehaviour
 
 	}
 
-	private void ReadXmlNode(XmlNode element, GameObject parent) {
+	private GameObject ReadXmlNode(XmlNode element, GameObject parent) {
 		GameObject parentTransform = parent;
 		
 		if (string.Compare (element.Name, "GameObject") == 0) {
@@ -183,6 +184,9 @@ public class XMLLoader : MonoBehaviour
 			parentTransform.name = name;
 			if(parent != null){
 				parentTransform.transform.parent = parent.transform;
+			}
+			else{
+				parentTransform.SetActive (false);
 			}
 			
             var changed = element.Attributes["haveChange"];
@@ -215,15 +219,17 @@ public class XMLLoader : MonoBehaviour
 
 		} else if (string.Compare (element.Name, "Component") == 0) {
 			string name = element.Attributes ["Name"].Value;
-            // Components are looked up by type name on the parent and are never added. Without a
-            // match, properties are applied to this loader instead.
+            // Components are looked up by type name on the parent and added when missing; the
+            // game's own types win over the engine's of the same name.
             Component component = parent.transform.GetComponent(name);
             if (component == null)
             {
-				component = this.gameObject.GetComponent<XMLLoader>();
-				if(component == null){
+				Type type = new[] { typeof(XMLLoader).Assembly, typeof(Component).Assembly }.SelectMany (a => a.GetTypes ())
+					.FirstOrDefault (t => t.Name == name && typeof(Component).IsAssignableFrom (t));
+				if(type == null){
 					throw new System.ArgumentNullException("ReadXmlNode component");
 				}
+				component = parent.AddComponent (type);
             }
 
             foreach (XmlNode tmp in element.ChildNodes)
@@ -235,14 +241,15 @@ public class XMLLoader : MonoBehaviour
                 _storageLink.Add(new StorerInit() { target = component as IStorage, node = element });
             }
             // Component elements have no GameObject children, so recursion stops here.
-            return;
+            return parent;
 		} else {
 			Debug.LogError("unsupport node name "+element.Name);
-			return;
+			return parent;
 		}
 		foreach (XmlNode tmp in element.ChildNodes) {
 			ReadXmlNode (tmp,parentTransform);
 		}
+		return parentTransform;
 	}
 	
 	private void ReadXmlProperty(XmlNode element, Component component){

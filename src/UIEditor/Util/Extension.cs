@@ -171,14 +171,11 @@ namespace UIEditor.Util
 				}
 				if (type == typeof(Bounds))
 				{
-					string[] strs = str.Substring(1, str.Length - 2).Split(',');
-					float x = float.Parse(strs[0].Replace("x:", string.Empty));
-					float y = float.Parse(strs[1].Replace("y:", string.Empty));
-					float width = float.Parse(strs[2].Replace("width:", string.Empty));
-					float height = float.Parse(strs[3].Replace("height:", string.Empty));
-					// The four numbers parsed like a Rect are used as the centre and the size of
-					// the Bounds, with z set to zero.
-					return new Bounds(new Vector2(x, y), new Vector2(width, height));
+					// Bounds text is "Center: (x, y, z), Extents: (x, y, z)".
+					string[] strs = str.Replace("Center: (", string.Empty).Replace("Extents: (", string.Empty).Replace(")", string.Empty).Split(',');
+					Vector3 center = new Vector3(float.Parse(strs[0]), float.Parse(strs[1]), float.Parse(strs[2]));
+					Vector3 extents = new Vector3(float.Parse(strs[3]), float.Parse(strs[4]), float.Parse(strs[5]));
+					return new Bounds(center, extents * 2f);
 				}
 				if (type == typeof(Quaternion))
 				{
