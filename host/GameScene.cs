@@ -61,7 +61,9 @@ namespace Host
             Child(canvas, "ByteSpeedText").AddComponent<Text>();
             Child(canvas, "ByteEnergyText").AddComponent<Text>();
             Child(canvas, "ShopArrow");
-            Fill(idle.AddComponent<Idle>()).ByteEnergyPanel.sizeDelta = new Vector2(400, 40);
+            // Left empty in the scene: Idle.Awake finds the shop, the texts and the arrow by name.
+            var idleFound = new[] { "ShopMenu", "ByteSpeedText", "ByteEnergyText", "ShopArrow" };
+            Fill(idle.AddComponent<Idle>(), idleFound).ByteEnergyPanel.sizeDelta = new Vector2(400, 40);
             var missions = Child(canvas, "MissionControler");
             missions.AddComponent<Animation>();
             missions.AddComponent<Image>();

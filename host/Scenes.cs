@@ -57,12 +57,14 @@ namespace Host
         /// <summary>Gives each empty inspector reference (Text, Image, Button, RectTransform, GameObject, Sprite, or a
         /// game component of the given types) a fresh child object named after the field, as the scene file would hold it.
         /// Those objects carry an Animation (images an Animator, plain objects an Image) for the clips the code plays on them.</summary>
-        public static T Fill<T>(T c, params Type[] gameTypes) where T : Component
+        public static T Fill<T>(T c, params Type[] gameTypes) where T : Component { return Fill(c, new string[0], gameTypes); }
+        /// <summary>The same, leaving the named fields empty.</summary>
+        public static T Fill<T>(T c, string[] leaveEmpty, params Type[] gameTypes) where T : Component
         {
             for (var t = c.GetType(); t != null && t.Assembly != typeof(Component).Assembly; t = t.BaseType)
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
+                    if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null || leaveEmpty.Contains(f.Name)) continue;
                     if (f.GetValue(c) is UnityEngine.Object cur && cur != null) continue;
                     var ft = f.FieldType;
                     object value = null;

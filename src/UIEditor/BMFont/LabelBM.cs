@@ -174,12 +174,6 @@ namespace UIEditor.BMFont
             float lx = 0;
             float ly = 0;
 
-            // This check and the loop below both handle index 0, so the first leading space adds a
-            // double advance.
-            if (emptyChars.Contains(0))
-            {
-               lx += spaceW;
-            }
             for (int i = 0; i < length; i++)
             {
                 // Each matching entry is removed one at a time until none is left, so repeated
@@ -241,6 +235,8 @@ namespace UIEditor.BMFont
                 lx += _charSpace * fCoef;
                 ly = Mathf.Max(ly, rAtlas.height);
             }
+            // Spaces after the last glyph are left in the list.
+            lx += spaceW * emptyChars.Count;
 
             // Trailing spaces are counted in the width, but the last letter spacing is not.
             // Example: glyph widths 20 and 30 with a spacing of 2 give 52 before trimming and 50

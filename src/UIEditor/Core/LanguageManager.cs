@@ -63,6 +63,23 @@ namespace UIEditor.Core
 
       }
 
+      /// <summary>
+      /// The entry whose id attribute is the key. (GetElementById finds nothing unless a DTD
+      /// declares id as an ID.)
+      /// </summary>
+      private static XmlElement FindKey(XmlDocument doc, string key)
+      {
+         foreach (XmlNode node in doc.DocumentElement.ChildNodes)
+         {
+            XmlElement elem = node as XmlElement;
+            if (elem != null && elem.GetAttribute("id") == key)
+            {
+               return elem;
+            }
+         }
+         return null;
+      }
+
       public string[] SupportLanguage
       {
          get { return _supportLanguage; }
@@ -87,9 +104,7 @@ namespace UIEditor.Core
       {
          for (int i = 0; i < _supportLanguage.Length; i++)
          {
-            // GetElementById finds an element only when "id" is declared as an ID type, for
-            // example through a DTD; otherwise every key looks new and gets appended.
-            XmlElement elemXml = _languageList[i].GetElementById(key);
+            XmlElement elemXml = FindKey(_languageList[i], key);
             if (elemXml != null)
             {
                elemXml.InnerText = value;
@@ -131,7 +146,7 @@ namespace UIEditor.Core
          {
             return null;
          }
-         XmlElement elem = _languageList[_currentXml].GetElementById(key);
+         XmlElement elem = FindKey(_languageList[_currentXml], key);
          if (elem != null)
          {
             // Returns the inner XML, so any markup inside the entry is kept as-is.
@@ -146,7 +161,7 @@ namespace UIEditor.Core
          {
             return key;
          }
-         XmlElement elem = _languageList[_currentXml].GetElementById(key);
+         XmlElement elem = FindKey(_languageList[_currentXml], key);
          if (elem != null)
          {
             return elem.InnerXml;

@@ -100,7 +100,7 @@ namespace UIEditor.Node
 		/// </summary>
 		public void PlayAnimation (string key, System.Action act)
 		{
-			AnimationClip clip = _associateAnimationClip.GetValue (key);
+			AnimationClip clip = _associateAnimationClip.IsValueSetForKey (key) ? _associateAnimationClip [key] : null;
 			if (clip == null) {
 				if (act != null)
 					act ();
@@ -149,7 +149,7 @@ namespace UIEditor.Node
 
 		private void StopAnimation (string key)
 		{
-			var clip = _associateAnimationClip.GetValue (key);
+			var clip = _associateAnimationClip.IsValueSetForKey (key) ? _associateAnimationClip [key] : null;
 			if (clip != null) {
 				// Removing the callback keeps a stopped hide from hiding the node later. The
 				// waiting coroutine is not stopped.

@@ -52,9 +52,7 @@ namespace UIEditor.Node
 		public Sprite Sprite {
 			set {
 				_sprite = value;
-				if (_spriteRenderer != null) {
-					_spriteRenderer.sprite = _sprite;
-				}
+				SpriteRenderer.sprite = _sprite;
 				InitTilingMaterial ();
 				this.ApplyTiling ();
 			}

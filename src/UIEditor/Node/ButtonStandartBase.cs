@@ -32,6 +32,7 @@ namespace UIEditor.Node
 			if (body == null) {
 				body = gameObject.GetComponent<SpriteRenderer> ();
 			}
+			InitializeBoundTouch ();
 			return true;
 		}
 

@@ -5,19 +5,14 @@ namespace UIEditor.Node
 	public class RadioButton : CheckedBase
 	{
 		/// <summary>
-		/// Toggles on every release inside the bounds, so pressing a checked button unchecks it.
+		/// A release inside the bounds checks it; the group unchecks the one checked before.
 		/// </summary>
 		public override void TouchEnd(Vector2 touchPoint)
 		{
 			SetStateTouch(ButtonState.Focus);
 			if(IsPointInBound(touchPoint))
 			{
-				if(CheckedState == CheckboxState.Checked)
-				{
-					CheckedState =  CheckboxState.UnChecked;
-				}else{
-					CheckedState =  CheckboxState.Checked;
-				}
+				CheckedState =  CheckboxState.Checked;
 
 				RunCall();
 

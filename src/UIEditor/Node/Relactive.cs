@@ -79,10 +79,9 @@ namespace UIEditor.Node
 			{
 				_position = value;
 				
-				// Uses _size directly, not Size, so a position set before Size is read multiplies
-				// by zero; the results are rounded up to whole units.
-				Vector3 result = new Vector3(Mathf.CeilToInt(_position.x  * _size.x),
-				                             Mathf.CeilToInt(_position.y  * _size.y),
+				// The results are rounded up to whole units.
+				Vector3 result = new Vector3(Mathf.CeilToInt(_position.x  * Size.x),
+				                             Mathf.CeilToInt(_position.y  * Size.y),
 				                             transform.localPosition.z); 
 
 				transform.localPosition = result;

@@ -81,7 +81,7 @@ namespace UIEditor.Node
 		///////////////////////////////////////////////////////		
 		public float Progress {
 			get { return _progress; } 
-			set { _progress = value; }
+			set { SetProgress (value); }
 		}	
 		///////////////////////////////////////////////////////
 		public void SetProgress (float f)

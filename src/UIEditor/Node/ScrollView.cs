@@ -250,12 +250,11 @@ namespace UIEditor.Node
 		
 		public void RemoveAllListener()
 		{
-			foreach (MonoBehaviour p in listListener)
+			foreach (MonoBehaviour p in listListener.ToArray())
 			{
 				RemoveListener(p);
 			}
 
-			// RemoveListener already removes each entry, so Clear only empties what remains.
 			listListener.Clear();
 		}
 		
