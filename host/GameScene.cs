@@ -85,6 +85,7 @@ namespace Host
             {
                 var item = Child(view, "Hint" + i).AddComponent<HintItem>();
                 item.gameObject.AddComponent<Animation>();
+                item.gameObject.AddComponent<Image>();
                 item.number = i;
                 item.name = i == 0 ? "" : Constant.GetHintName(i);
                 Fill(item).mask.AddComponent<RectTransform>();
@@ -164,7 +165,7 @@ namespace Host
             Engine.BuildAsset(() =>
             {
                 prefab = new GameObject(Constant.CellPrefabName);
-                prefab.AddComponent<SpriteRenderer>().sprite = new Sprite { name = "cell" };
+                prefab.AddComponent<SpriteRenderer>().sprite = Sprite.Create(new Texture2D(Texture2D.BlankSize, Texture2D.BlankSize) { name = "cell" }, new Rect(0, 0, Texture2D.BlankSize, Texture2D.BlankSize), new Vector2(0.5f, 0.5f));
                 prefab.AddComponent<BoxCollider2D>();
                 prefab.AddComponent<Animation>();
                 var cell = prefab.AddComponent<Node.Cell>();

@@ -16,7 +16,7 @@ public class TutorialViewController : MonoBehaviour {
 	public Sprite capacity2;
 
 	public void SetStartTutorialVisible(bool state){
-
+		tutorialView0.active = state;
 	}
 
 	public bool GetViewVisible()

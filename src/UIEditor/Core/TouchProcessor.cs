@@ -7,7 +7,7 @@ namespace UIEditor.Core
 	/// <summary>
 	/// The one way from a touch to the game. Each frame it reads the touches (or, when there are
 	/// none, mouse button 0), turns their screen points into world points with Camera.main, offers
-	/// TouchBegan to the listeners by priority (lowest number first) until one returns true, and
+	/// TouchBegan to the listeners by priority (highest number first) until one returns true, and
 	/// then sends that listener TouchMove and TouchEnd (TouchCancel for a cancelled touch).
 	/// </summary>
 	public class TouchProcessor : MonoBehaviour
@@ -26,7 +26,7 @@ namespace UIEditor.Core
 		}
 
 		/// <summary>
-		/// Sorted by priority; listeners of equal priority keep the order they were added in.
+		/// Sorted by priority, highest first; listeners of equal priority keep the order they were added in.
 		/// </summary>
 		private readonly List<Listener> _listeners = new List<Listener>();
 		/// <summary>
@@ -59,7 +59,7 @@ namespace UIEditor.Core
 		{
 			_listeners.RemoveAll(l => ReferenceEquals(l.target, listener));
 			int index = 0;
-			while (index < _listeners.Count && _listeners[index].priority <= priority)
+			while (index < _listeners.Count && _listeners[index].priority >= priority)
 			{
 				index++;
 			}

@@ -74,14 +74,14 @@ namespace Game.Tests.UIEditorTests
 		}
 
 		[Fact]
-		public void TapGoesToTheLowestPriorityListenerThatTakesIt()
+		public void TapGoesToTheHighestPriorityListenerThatTakesIt()
 		{
 			Listener late = new Listener(true), declines = new Listener(false), takes = new Listener(true), last = new Listener(true);
 			Scene(() => {
-				TouchProcessor.Instance.AddListener(late, 5);
-				TouchProcessor.Instance.AddListener(declines, 1);
-				TouchProcessor.Instance.AddListener(last, 9);
-				TouchProcessor.Instance.AddListener(takes, 3);
+				TouchProcessor.Instance.AddListener(late, 3);
+				TouchProcessor.Instance.AddListener(declines, 9);
+				TouchProcessor.Instance.AddListener(last, 1);
+				TouchProcessor.Instance.AddListener(takes, 5);
 			});
 			Mouse(true, 460, 740);
 			Mouse(false, 460, 740);
@@ -123,8 +123,8 @@ namespace Game.Tests.UIEditorTests
 			Listener next = new Listener(true);
 			Scene(() => {
 				gone = new GameObject("Gone").AddComponent<BehaviourListener>();
-				TouchProcessor.Instance.AddListener(gone, 0);
-				TouchProcessor.Instance.AddListener(next, 1);
+				TouchProcessor.Instance.AddListener(gone, 1);
+				TouchProcessor.Instance.AddListener(next, 0);
 			});
 			UnityEngine.Object.Destroy(gone.gameObject);
 			Engine.Frame(1f / 30);
