@@ -6,20 +6,7 @@ namespace Game.Tests
 {
     public class BoardTests : HostTest
     {
-        static Core.Grid Grid { get { return Core.Grid.Instance; } }
 
-        /// <summary>Lays out the board: rows top to bottom, columns left to right, 0 for an empty cell.</summary>
-        static void Board(params int[][] rows)
-        {
-            for (int y = 0; y < 4; y++)
-                for (int x = 0; x < 4; x++)
-                {
-                    Grid.Cells[x][y].ChangeLevel(rows[y][x]);
-                    Grid.Cells[x][y].visible = rows[y][x] > 0;
-                }
-        }
-        static int[] Row(int y) { return Enumerable.Range(0, 4).Select(x => Grid.Cells[x][y].level).ToArray(); }
-        static int Tiles() { return Grid.Cells.SelectMany(c => c).Count(c => c.level > 0); }
 
         [Fact]
         public void AMoveMergesTwoEqualTilesOnceScoresAndSpawnsATile()

@@ -8,7 +8,6 @@ namespace Game.Tests
 {
     public class HintTests : HostTest
     {
-        static Core.Grid Grid { get { return Core.Grid.Instance; } }
         static int Level { get { return GMDataMngr.GameProgress.Level; } }
 
         /// <summary>Starts the game and levels up by the level-up button's call until the given level.</summary>
@@ -18,17 +17,6 @@ namespace Game.Tests
             while (Level < level) Run("call Grid LevelUp");
             Run("wait 2");
         }
-        /// <summary>Lays out the board: rows top to bottom, columns left to right, 0 for an empty cell.</summary>
-        static void Board(params int[][] rows)
-        {
-            for (int y = 0; y < 4; y++)
-                for (int x = 0; x < 4; x++)
-                {
-                    Grid.Cells[x][y].ChangeLevel(rows[y][x]);
-                    Grid.Cells[x][y].visible = rows[y][x] > 0;
-                }
-        }
-        static int[] Row(int y) { return Enumerable.Range(0, 4).Select(x => Grid.Cells[x][y].level).ToArray(); }
         void TapCell(int x, int y)
         {
             var p = Camera.main.WorldToScreenPoint(Grid.Cells[x][y].transform.position);

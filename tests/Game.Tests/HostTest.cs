@@ -56,6 +56,20 @@ namespace Game.Tests
             return StartGame();
         }
         protected void Run(params string[] commands) { foreach (var c in commands) Host.Execute(c); }
+        internal static Core.Grid Grid { get { return Core.Grid.Instance; } }
+
+        /// <summary>Lays out the board: rows top to bottom, columns left to right, 0 for an empty cell.</summary>
+        protected static void Board(params int[][] rows)
+        {
+            for (int y = 0; y < 4; y++)
+                for (int x = 0; x < 4; x++)
+                {
+                    Grid.Cells[x][y].ChangeLevel(rows[y][x]);
+                    Grid.Cells[x][y].visible = rows[y][x] > 0;
+                }
+        }
+        protected static int[] Row(int y) { return Enumerable.Range(0, 4).Select(x => Grid.Cells[x][y].level).ToArray(); }
+        protected static int Tiles() { return Grid.Cells.SelectMany(c => c).Count(c => c.level > 0); }
         protected static string TextOf(string name) { return GameObject.Find(name).GetComponent<Text>().text; }
 
         public void Dispose()

@@ -11,7 +11,6 @@ namespace Game.Tests
     public class OptionsTests : HostTest
     {
         static GameObject Options { get { return GameManager.main_VC.option_VC.gameObject; } }
-        static int Tiles() {  return Core.Grid.Instance.Cells.SelectMany(c => c).Count(c => c.level > 0); }
 
         /// <summary>Runs the commands and returns what the program printed meanwhile.</summary>
         string Printed(params string[] commands)
