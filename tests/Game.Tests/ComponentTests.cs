@@ -385,6 +385,22 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ButtScalePlaysTheButtonsClipIfItHasOne()
+		{
+			StartGame();
+			AnimationClip.Register("component-butt", 0.5f, false);
+			Animation anim = null;
+			Engine.Build(() => {
+				anim = new GameObject("butt").AddComponent<Animation>();
+				anim.clip = AnimationClip.Registered("component-butt");
+				new GameObject("plain");
+			});
+			Run("call Grid ButtScale butt", "call Grid ButtScale plain");
+			Assert.True(anim.IsPlaying("component-butt"));
+			Assert.Empty(Engine.Errors);
+		}
+
+		[Fact]
 		public void RunningLineStepsThroughItsTextsAndChelMovesIn()
 		{
 			AnimationClip.Register("component-line", 1f, false, (0.5f, "LineNextText"));

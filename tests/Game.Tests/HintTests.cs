@@ -1,4 +1,4 @@
-// Issue 7: the hint menu and its three states, the seven hint effects, cooldowns in simulated time and across a restart.
+// Issue 7: the hint menu and its three states, an ad that cuts a cooldown, the seven hint effects, cooldowns in simulated time and across a restart.
 using System.Globalization;
 using System.Linq;
 using UnityEngine;
@@ -57,6 +57,22 @@ namespace Game.Tests
             Run("wait 10", "call GameView HintBackClick");
             Assert.Equal("HINT \"UNDO\" WILL BE AVAILABLE IN…", TextOf("hintTitle"));
             Assert.Equal(Constant.ConvertTimeHHMMSS((int)GameTimer.GetTimer(1).interval), TextOf("hintText"));
+            Assert.Empty(Engine.Errors);
+        }
+
+        [Fact]
+        public void AnAdFromTheMenuCutsTheCooldownWhenItCloses()
+        {
+            StartAtLevel(2);
+            Run("key LeftArrow", "wait 1");
+            Use("HintBackClick");
+            TapCell(0, 0);
+            Run("call GameView HintBackClick");
+            float left = GameTimer.GetTimer(1).interval, start = Time.time;
+            Run("call HintView HintButtonAds", "wait 5");    // starts the ad manager, which shows a video after 3 s
+            float expected = left - (Time.time - start) - Constant.GetVideoReduceTimeValue();
+            Assert.InRange(GameTimer.GetTimer(1).interval, expected - 1, expected + 1);
+            Assert.Equal(0, Constant.HintsAvailability[1]);
             Assert.Empty(Engine.Errors);
         }
 

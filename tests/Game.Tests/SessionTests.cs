@@ -1,7 +1,8 @@
 // Issue 12: the progress comes back after quit and a new run; each analytics event reaches FuseBoxx with
-// its name; pause and resume count a session; quit saves, one level lower while the booster runs.
+// its name, a paid purchase with the bought item; pause and resume count a session; quit saves, one level lower while the booster runs.
 using System.Collections.Generic;
 using System.Linq;
+using OnePF;
 using UnityEngine;
 using Xunit;
 
@@ -9,7 +10,6 @@ namespace Game.Tests
 {
     public class SessionTests : HostTest
     {
-        static Core.Grid Grid { get { return Core.Grid.Instance; } }
         static int[] Levels() { return Grid.Cells.SelectMany(c => c).Select(c => c.level).ToArray(); }
 
         [Fact]
@@ -23,10 +23,12 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void LevelCapacityCoinsAndHintsComeBackAfterQuitAndANewRun()
+        public void LevelCapacityCoinsHintsRecordsAndUndoComeBackAfterQuitAndANewRun()
         {
             StartGame();
             Run("call Grid LevelUp", "wait 2");
+            Board(new[] { 2, 2, 2, 2 }, new[] { 2, 2, 2, 2 }, new[] { 2, 2, 2, 2 }, new[] { 2, 2, 2, 2 });
+            Run("key LeftArrow", "wait 1");    // eight merges: a combo record and a best tile of 3
             MoneyControl.SetMoney(77);
             Constant.HintsPrice[2] = 33;
             Constant.HintsAvailability[3] = 1;
@@ -41,6 +43,9 @@ namespace Game.Tests
             Assert.Equal(1, Constant.HintsAvailability[3]);
             Assert.Equal(score, Constant.curScore);
             Assert.Equal(board, Levels());
+            Assert.Equal(3, Constant.curMaxLevel);
+            Assert.Equal(8, Constant.ComboMax);
+            Assert.All(Grid.LevelQueue[Grid.backMovesCounter - 1].SelectMany(c => c), l => Assert.Equal(2, l));    // the board before the move
             Assert.Empty(Engine.Errors);
         }
 
@@ -64,6 +69,16 @@ namespace Game.Tests
             Assert.Contains(" Level=", line);
             Assert.Contains(" Capacity=", line);
             if (choice != null) Assert.Contains("=" + choice, line);
+        }
+
+        [Fact]
+        public void APaidPurchaseSendsTheBoughtItem()
+        {
+            StartGame();
+            OpenIAB.SetNextPurchasePaid();
+            Run("call GameView BuySmallPack");
+            Assert.Equal("SendBuyItemEvent", FuseBoxx.LastEventName);
+            Assert.Equal("Coins_Small_Pack", FuseBoxx.LastEventVariables["buyingItem"]);
         }
 
         [Fact]
