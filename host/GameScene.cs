@@ -48,7 +48,7 @@ namespace Host
             Fill(main);
             foreach (var popup in new Component[] { main.hint_VC, main.error_VC, main.endGamePromo_VC, main.update_VC, main.rateUs_VC, main.needUpdate_vc })
                 popup.gameObject.SetActive(false);
-            foreach (var hidden in new[] { main.wait_VC, ads, main.banner1, main.banner2, main.banner3 }) hidden.SetActive(false);
+            foreach (var hidden in new[] { main.wait_VC, ads, main.banner1, main.banner2, main.banner3, main.game_VC.BuyMoneyPanel }) hidden.SetActive(false);
 
             var grid = new GameObject("Grid");
             grid.AddComponent<Core.Grid>();
