@@ -19,17 +19,6 @@ namespace Game.Tests
                         if (typeof(Delegate).IsAssignableFrom(f.FieldType) && !f.IsInitOnly) f.SetValue(null, null);
         }
 
-        /// <summary>Runs the commands and returns what the program printed meanwhile.</summary>
-        string Output(params string[] commands)
-        {
-            var was = Console.Out;
-            var output = new StringWriter();
-            Console.SetOut(output);
-            try { Run(commands); }
-            finally { Console.SetOut(was); }
-            return output.ToString();
-        }
-
         [Fact]
         public void AVideoThatClosesRewardsAndCutsTheEndGameTimer()
         {
@@ -38,9 +27,9 @@ namespace Game.Tests
             Run("call Grid EndGame True", "call EndGameView ShowAds");
             var timer = GameTimer.GetTimer(Constant.endGameTimerId);
             float left = timer.interval, start = Time.time;
-            var output = Output("call EndGamePromoView WatchVideo", "wait 0.05");
+            var output = Printed("call EndGamePromoView WatchVideo", "wait 0.05");
             Assert.True(GameManager.main_VC.wait_VC.activeSelf);
-            output += Output("wait 5");
+            output += Printed("wait 5");
             Assert.Equal("current_country", AdManager.current_country);
             Assert.Contains("AdManager: Show video - UnityAds", output);
             Assert.Contains("AdManager: CLOSED Video", output);
@@ -65,7 +54,7 @@ namespace Game.Tests
             StartGame();
             Run("call GameView ShowMissionPanel", "wait 1");
             Assert.Equal("$2.99", TextOf("coinsSmallPriceText"));
-            var output = Output("call GameView BuySmallPack", "call GameView BuyMediumPack", "call GameView BuyLargePack",
+            var output = Printed("call GameView BuySmallPack", "call GameView BuyMediumPack", "call GameView BuyLargePack",
                 "call Grid EndGame True", "call EndGameView ShowAds", "call EndGamePromoView ButtonPayMoney", "call Grid SaveFieldPurchase");
             foreach (var sku in new[] { "coins", "mcoins", "bigcoins", "end_game", "save_field" })
                 Assert.Contains("OpenIAB: purchase of com.allalor." + sku + " not paid", output);
@@ -79,7 +68,7 @@ namespace Game.Tests
         {
             StartGame();
             OpenIAB.SetNextPurchasePaid();
-            var output = Output("call GameView BuyMediumPack");
+            var output = Printed("call GameView BuyMediumPack");
             Assert.Equal(50, MoneyControl.GetMoney());
             Assert.Contains("FuseAPI: in-app purchase PURCHASED com.allalor.mcoins", output);
             Assert.Equal("Coins_Medium_Pack", GMDataMngr.GameProgress.buyingItem);
@@ -90,7 +79,7 @@ namespace Game.Tests
         {
             StartGame();
             Constant.curScore = 1024;
-            var output = Output("call GameView CapacityClick", "wait 3");
+            var output = Printed("call GameView CapacityClick", "wait 3");
             Assert.Contains("ReportProgress <ACHIEVEMENT_CAPACITY_1_ID> 100", output);
             Assert.Contains("ReportScore YOUR_KBYTE_LEADERBOARD_ID 2", output);
             Assert.Contains("ReportScore <LEADERBOARD_ID> 2048", output);

@@ -55,6 +55,16 @@ namespace Game.Tests
             Run("quit");
             return StartGame();
         }
+        /// <summary>Runs the commands and returns what the program printed meanwhile.</summary>
+        protected string Printed(params string[] commands)
+        {
+            var old = Console.Out;
+            var output = new StringWriter();
+            Console.SetOut(output);
+            try { Run(commands); }
+            finally { Console.SetOut(old); }
+            return output.ToString();
+        }
         protected void Run(params string[] commands) { foreach (var c in commands) Host.Execute(c); }
         internal static Core.Grid Grid { get { return Core.Grid.Instance; } }
 

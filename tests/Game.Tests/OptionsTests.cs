@@ -12,17 +12,6 @@ namespace Game.Tests
     {
         static GameObject Options { get { return GameManager.main_VC.option_VC.gameObject; } }
 
-        /// <summary>Runs the commands and returns what the program printed meanwhile.</summary>
-        string Printed(params string[] commands)
-        {
-            var old = Console.Out;
-            var output = new StringWriter();
-            Console.SetOut(output);
-            try { Run(commands); }
-            finally { Console.SetOut(old); }
-            return output.ToString();
-        }
-
         [Fact]
         public void OptionsOpenByButtonOrMenuKeyCloseByBackOrEscapeAndOpenTheSocialViews()
         {
