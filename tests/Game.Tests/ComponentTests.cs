@@ -11,20 +11,8 @@ namespace Game.Tests
 {
 	public class ComponentTests : HostTest
 	{
-		static readonly string Dir = Path.Combine(Path.GetTempPath(), "component-tests");
 
-		static void Scene(Action build)
-		{
-			Engine.Reset(Dir, Dir, 720, 1280, 1);
-			Engine.Build(() => {
-				Camera camera = new GameObject("Main Camera").AddComponent<Camera>();
-				camera.tag = "MainCamera";
-				camera.orthographic = true;
-				camera.orthographicSize = 640;
-				build();
-			});
-			Engine.Frame(1f / 30);
-		}
+		static void Scene(Action build) { TestScene.Build("component-tests", build); }
 
 		[Theory]
 		[InlineData("ConvertLevel", 23, "8MB")]

@@ -49,23 +49,7 @@ namespace Game.Tests.UIEditorTests
 			public string Fixed { get { return "fixed"; } }
 		}
 
-		/// <summary>
-		/// A 720x1280 screen under an orthographic camera of one world unit a pixel, centred on the
-		/// origin: screen (360, 640) is world (0, 0).
-		/// </summary>
-		static void Scene(Action build)
-		{
-			string dir = Path.Combine(Path.GetTempPath(), "uieditor-touch-tests");
-			Engine.Reset(dir, dir, 720, 1280, 1);
-			Engine.Build(() => {
-				Camera camera = new GameObject("Main Camera").AddComponent<Camera>();
-				camera.tag = "MainCamera";
-				camera.orthographic = true;
-				camera.orthographicSize = 640;
-				build();
-			});
-			Engine.Frame(1f / 30);
-		}
+		static void Scene(Action build) { TestScene.Build("uieditor-touch-tests", build); }
 
 		static void Mouse(bool pressed, float x, float y)
 		{
