@@ -35,12 +35,16 @@ namespace Host
             main.option_VC.gameObject.AddComponent<VisualNode>().IsVisible = false;
             main.error_VC = Fill(Child(views, "ErrorView").AddComponent<ErrorViewController>());
             main.endGame_VC = Fill(Child(views, "EndGameView").AddComponent<EndGameViewController>());
-            main.endGame_VC.gameObject.AddComponent<VisualNode>();
+            main.endGame_VC.gameObject.AddComponent<VisualNode>().IsVisible = false;
             main.endGame_VC.gameObject.AddComponent<Animation>();
             main.endGamePromo_VC = Fill(Child(views, "EndGamePromoView").AddComponent<EndGamePromoViewController>(), typeof(View));
             main.update_VC = Child(views, "UpdateView").AddComponent<UpdateViewController>();
             main.rateUs_VC = Child(views, "RateUsView").AddComponent<RateUsViewController>();
-            main.tutorial_VC = Fill(Child(views, "TutorialView").AddComponent<TutorialViewController>());
+            var tutorial = Child(views, "TutorialView").AddComponent<TutorialViewController>();
+            // Beside the pop-up, not in it: the code shows them while the pop-up is hidden.
+            tutorial.tutorialView0 = Child(views, "tutorialView0");
+            tutorial.tutorialArrow = Child(views, "tutorialArrow");
+            main.tutorial_VC = Fill(tutorial);
             main.needUpdate_vc = Child(views, "NeedUpdateView").AddComponent<NeedUpdateViewController>();
             var ads = Child(views, "adManager");
             Fill(ads.AddComponent<AdManager>());
@@ -48,7 +52,7 @@ namespace Host
             Fill(main);
             foreach (var popup in new Component[] { main.hint_VC, main.error_VC, main.endGamePromo_VC, main.update_VC, main.rateUs_VC, main.needUpdate_vc })
                 popup.gameObject.SetActive(false);
-            foreach (var hidden in new[] { main.wait_VC, ads, main.banner1, main.banner2, main.banner3, main.game_VC.BuyMoneyPanel }) hidden.SetActive(false);
+            foreach (var hidden in new[] { main.wait_VC, ads, main.banner1, main.banner2, main.banner3, main.game_VC.BuyMoneyPanel, tutorial.tutorialView0, tutorial.tutorialArrow }) hidden.SetActive(false);
 
             var grid = new GameObject("Grid");
             grid.AddComponent<Core.Grid>();
@@ -60,15 +64,19 @@ namespace Host
             var idle = Child(canvas, "Idle");
             Child(canvas, "ByteSpeedText").AddComponent<Text>();
             Child(canvas, "ByteEnergyText").AddComponent<Text>();
-            Child(canvas, "ShopArrow");
-            // Left empty in the scene: Idle.Awake finds the shop, the texts and the arrow by name.
-            var idleFound = new[] { "ShopMenu", "ByteSpeedText", "ByteEnergyText", "ShopArrow" };
-            Fill(idle.AddComponent<Idle>(), idleFound).ByteEnergyPanel.sizeDelta = new Vector2(400, 40);
+            // Left empty in the scene: Idle.Awake finds the shop and the texts by name. The arrows start hidden.
+            var idleFound = new[] { "ShopMenu", "ByteSpeedText", "ByteEnergyText" };
+            var idleScript = idle.AddComponent<Idle>();
+            idleScript.ShopArrow = Child(canvas, "ShopArrow");
+            Fill(idleScript, idleFound).ByteEnergyPanel.sizeDelta = new Vector2(400, 40);
+            idleScript.ShopArrow.SetActive(false);
+            idleScript.ShopItemArrow.SetActive(false);
             var missions = Child(canvas, "MissionControler");
             missions.AddComponent<Animation>();
             missions.AddComponent<Image>();
             var mc = Fill(missions.AddComponent<MissionControler>(), typeof(Mission));
             mc.missions = new[] { mc.cellLevel, mc.combo, mc.idleItem };
+            mc.RunningLine.text = "Recieve more coins!";
             Farm(canvas);
             var promo = Child(canvas, "PromoView").AddComponent<PromoViewController>();
             promo.promoBanner = Child(canvas, "promoBanner");
@@ -151,7 +159,8 @@ namespace Host
             Resources.Register("Prefabs/" + Constant.CellPrefabName, CellPrefab);
             AnimationClip.Register("AppearShineGrid", 1f, false, (0.1f, "StartShineAnimation"));
             AnimationClip.Register("UpdateLevelCell", 0.5f, false, (0.25f, "changeCellNextLevel"), (0.49f, "FinishUpdateLevelAnimation"));
-            AnimationClip.Register("DecreaseLevelCell", 0.5f, false, (0.25f, "changeCellPreLevel"));
+            // The booster's end plays it column by column 0.2 s apart and lowers Level after the last: every step comes after that.
+            AnimationClip.Register("DecreaseLevelCell", 0.8f, false, (0.75f, "changeCellPreLevel"));
             AnimationClip.Register("ShopVisible", 0.5f, false, (0f, "OnVisible"));
             AnimationClip.Register("DeleteCell", 0.5f, false, (0.49f, "FinishDeleteAnimation"));
             foreach (var loop in new[] { "FearCell", "BlinkAlphaCell", "BlinkAlphaCellBack" })

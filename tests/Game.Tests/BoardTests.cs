@@ -36,11 +36,12 @@ namespace Game.Tests
         public void ABoardWithNoMoveLeftOpensTheEndViewAfterASecond()
         {
             StartGame();
+            Assert.False(GameManager.main_VC.endGame_VC.EndWastedText.activeInHierarchy);
             Board(new[] { 3, 4, 3, 4 }, new[] { 4, 3, 4, 3 }, new[] { 3, 4, 3, 4 }, new[] { 3, 4, 3, 0 });
             Run("key RightArrow", "wait 0.5");
             Assert.True(GameTimer.GetTimer(Constant.endGameTimerId) == null);
             Run("wait 1");
-            Assert.True(GameManager.main_VC.endGame_VC.EndWastedText.activeSelf);
+            Assert.True(GameManager.main_VC.endGame_VC.EndWastedText.activeInHierarchy);
             Assert.True(GameTimer.GetTimer(Constant.endGameTimerId) != null);
         }
 

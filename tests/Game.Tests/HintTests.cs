@@ -163,18 +163,22 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void BoosterRaisesTheLevelFor60SecondsWhileItsMaskShrinks()
+        public void BoosterRaisesTheLevelAndEveryTileFor60SecondsWhileItsMaskShrinks()
         {
             StartAtLevel(50);
+            Board(new[] { 50, 51, 0, 50 }, new[] { 0, 0, 0, 52 }, new int[4], new int[4]);
             var mask = GameManager.main_VC.hint_VC.hint[7].mask.transform;
             Use("HintDoubleClick");
             AssertCooling(HintType.Booster);
             Run("wait 2");
             Assert.Equal(51, Level);
+            Assert.Equal(new[] { 51, 52, 0, 51 }, Row(0));
             Run("wait 28");
             Assert.InRange(mask.localScale.y, 0.45f, 0.55f);
             Run("wait 32");
             Assert.Equal(50, Level);
+            Assert.Equal(new[] { 50, 51, 0, 50 }, Row(0));
+            Assert.Equal(new[] { 0, 0, 0, 52 }, Row(1));
             Assert.False(GameManager.main_VC.game_VC.isDouble);
             Assert.Empty(Engine.Errors);
         }

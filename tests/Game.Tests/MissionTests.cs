@@ -26,6 +26,7 @@ namespace Game.Tests
             Assert.All(saved, s => Assert.True(s[1] > 0));
             Restart();
             Assert.Equal(saved, Enumerable.Range(1, 3).Select(Saved).ToArray());
+            Assert.Equal("Recieve more coins!", TextOf("RunningLine"));
             Assert.Equal(MissionType.cell_level, Missions.missions[0].type);
             Assert.Equal(saved[0][1], Missions.cellLevel.needNumber);
             Assert.EndsWith("(0/" + Missions.combo.needNumber + ")", TextOf("Combo_MissionStatusText"));

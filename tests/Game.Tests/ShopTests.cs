@@ -153,6 +153,7 @@ namespace Game.Tests
             score = Constant.curScore;
             StartGame();
             Assert.InRange(Constant.curScore, score + 90, score + 93);
+            Assert.False(Idle.Instance.ShopArrow.activeSelf || Idle.Instance.ShopItemArrow.activeSelf);    // the first device is bought
             Assert.Empty(Engine.Errors);
         }
 
