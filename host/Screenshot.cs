@@ -1,4 +1,4 @@
-// What the screen would show, as text: the board as rows of cell texts, then every active text with its object name.
+// What the screen would show, as text: the board as rows of the cells' level texts, then every active text with its object name.
 using System.Linq;
 using System.Text;
 using UnityEngine;
@@ -27,6 +27,6 @@ namespace Host
 
         static bool InCell(Transform t) { return t != null && (t.GetComponent<Node.Cell>() != null || InCell(t.parent)); }
 
-        static string Cell(Node.Cell c) { return c.level > 0 ? c.textMesh.text + c.textMesh2.text.Substring(0, 1) : "."; }
+        static string Cell(Node.Cell c) { return c.level > 0 ? Constant.ConvertLevelToText(c.level - 1) + Constant.ConvertLevelToBytes(c.level - 1).Substring(0, 1) : "."; }
     }
 }

@@ -36,7 +36,7 @@ public class TestView:MonoBehaviour
 	public void SetViewMngr (GameObject vm)
 	{
 		if(mMngr != null){
-			Destroy(mMngr.gameObject);
+			DestroyImmediate(mMngr.gameObject);
 			mMngr = null;
 		}
 		mMngr = vm.GetComponent<ViewManager>();

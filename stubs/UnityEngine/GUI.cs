@@ -2,7 +2,7 @@
 // ScaleMode) and Gizmos: nothing is drawn. A button (or toggle, toolbar cell, grid cell) is clicked when mouse button 0
 // went down this frame inside its rect (GUI rects are top-left origin, through GUI.matrix); one control takes a click.
 // GUILayout stacks its controls vertically in 30 px rows so they have rects. Text fields return their text.
-// GUI.changed tells whether the value control just called changed its value.
+// GUI.changed tells whether the value control just called changed its value (a grid or toolbar: whether a cell was clicked).
 using System;
 using System.Collections.Generic;
 
@@ -118,13 +118,13 @@ namespace UnityEngine
         static int SelectionGrid(Rect r, int selected, int count, int xCount)
         {
             int result = selected;
+            changed = false;
             if (count > 0 && Click(r, out var at))
             {
                 int cols = Math.Max(1, Math.Min(xCount, count)), rows = (count + cols - 1) / cols;
                 int i = Math.Min(rows - 1, (int)(at.y * rows)) * cols + Math.Min(cols - 1, (int)(at.x * cols));
-                if (i < count) result = i;
+                if (i < count) { result = i; changed = true; }
             }
-            changed = result != selected;
             return result;
         }
 

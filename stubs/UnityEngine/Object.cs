@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine (UnityEngine.Object): names, instance ids, destroy at the end of the frame,
-// `== null` for destroyed objects, Instantiate that copies a hierarchy and points references inside it at the copies.
+// `== null` for destroyed objects, FindObjectsOfType newest first, Instantiate that copies a hierarchy and points
+// references inside it at the copies.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -50,7 +51,7 @@ namespace UnityEngine
         public static Object[] FindObjectsOfType(Type t)
         {
             var found = new List<Object>();
-            foreach (var go in Engine.Live())
+            foreach (var go in Engine.Live().Reverse())
             {
                 if (!go.activeInHierarchy) continue;
                 if (t.IsInstanceOfType(go)) found.Add(go);

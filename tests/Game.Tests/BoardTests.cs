@@ -14,7 +14,8 @@ namespace Game.Tests
             StartGame();
             Board(new[] { 0, 1, 1, 1 }, new[] { 0, 0, 0, 0 }, new[] { 0, 0, 0, 0 }, new[] { 0, 0, 0, 0 });
             float score = Constant.curScore;
-            Run("key LeftArrow", "wait 1");
+            Assert.Contains("|   2B   1B ", Printed("key LeftArrow", "show"));
+            Run("wait 1");
             Assert.Equal(new[] { 2, 1 }, Row(0).Take(2));
             Assert.Equal(score + 2, Constant.curScore);
             Assert.Equal(3, Tiles());

@@ -77,7 +77,7 @@ public class XMLLoader : MonoBehaviour
 
 	/// <summary>
 	/// Matches stored Uids against every VisualNode in the scene, not only the loaded tree, so a
-	/// Uid shared with an existing node may resolve to that node. Unmatched list entries are logged
+	/// Uid missing from the loaded tree may resolve to an existing node. Unmatched list entries are logged
 	/// and dropped, and an empty result leaves the property unchanged.
 	/// </summary>
 	private void AssertObjectLinks(){

@@ -52,12 +52,12 @@ namespace UIEditor.Node
 		
 		////////////////////////////////////////////////////////		
 		public VisualNode Pimp {
-			get { return pimp.GetComponent<VisualNode>(); }
+			get { return pimp?.GetComponent<VisualNode>(); }
 			set { if(value != null)	pimp = value.GetComponent<SpriteRenderer>();}
 		}
 		////////////////////////////////////////////////////////		
 		public VisualNode Background {
-			get { return back.GetComponent<VisualNode>(); }
+			get { return back?.GetComponent<VisualNode>(); }
 			set { if(value != null)	back = value.GetComponent<SpriteRenderer>();}
 		}	
 		////////////////////////////////////////////////////////

@@ -65,8 +65,10 @@ namespace Game.Tests.UIEditorTests
 		{
 			Scene();
 			ViewManager.Initialize("Sample", DeviceClass.Phone, new Vector2(720, 1280));
+			ViewManager.Initialize("Sample", DeviceClass.Phone, new Vector2(720, 1280));	// takes over from the first, destroyed this frame
 			Assert.Equal(640, Camera.main.orthographicSize);
 			View view = ViewManager.Active.GetViewById("testView");
+			Engine.Frame(1f / 30);
 			Button button = view.GetChildById<Button>("button");
 			Checkbox checkbox = view.GetChildById<Checkbox>("checkbox");
 			Assert.Same(button.transform.Find("label").GetComponent<Label>(), button.LabelLink);
@@ -87,6 +89,13 @@ namespace Game.Tests.UIEditorTests
 			string first = Path.Combine(Dir, "first.xml"), second = Path.Combine(Dir, "second.xml");
 			GameObject loaded;
 			new XMLLoader().Instantiate(Shipped, out loaded);
+			ScrollBar bar = new GameObject("bar").AddComponent<ScrollBar>();
+			bar.transform.parent = loaded.transform;
+			bar.Pimp = new GameObject("thumb").AddComponent<SpriteRenderer>().gameObject.AddComponent<VisualNode>();
+			bar.Pimp.transform.parent = bar.transform;
+			bar.EndValue = 100;
+			new XMLStorer().SaveXML(loaded.transform, first);	// no track yet
+			bar.Background = bar;
 			new XMLStorer().SaveXML(loaded.transform, first);
 			UnityEngine.Object.DestroyImmediate(loaded);
 			new XMLLoader().Instantiate(first, out loaded);
@@ -96,6 +105,10 @@ namespace Game.Tests.UIEditorTests
 			Assert.Same(loaded.GetComponentInChildren<Label>(), button.LabelLink);
 			Assert.Equal("Tap", button.LabelLink.Text);
 			Assert.Equal(new Vector3(0, 200, 0), button.transform.localPosition);
+			bar = loaded.GetComponentInChildren<ScrollBar>();
+			Assert.Same(bar, bar.Background);
+			bar.Progress = 0.25f;
+			Assert.Equal(new Vector3(25, 0, 0), bar.transform.Find("thumb").localPosition);
 			Assert.Empty(Engine.Errors);
 		}
 
@@ -130,7 +143,9 @@ namespace Game.Tests.UIEditorTests
 			Directory.CreateDirectory(Path.Combine(Finder.SandboxPath, "Schemes", "More"));
 			var main = GameObject.Find("MainObject");
 			Func<List<string>> entries = () => main.GetComponent<UIEditor.HUD.HUDSelectionGrid>().ContentText;
-			Run("tap 25 1255", "tap 75 1255");
+			Run("tap 25 1255", "tap 75 1255", "tap 360 825");	// up to the data folder, then back into Schemes
+			Assert.Contains("Schemes", entries());
+			Run("tap 360 " + (825 - 30 * entries().IndexOf("Schemes")));
 			Assert.Equal(new[] { "", "More", "Sample.Phone.720.1280.xml" }, entries());
 			Run("tap 360 795");
 			Assert.Equal(new[] { "" }, entries());
@@ -147,6 +162,13 @@ namespace Game.Tests.UIEditorTests
 			Assert.False(view.gameObject.activeSelf);
 			Run("tap 65 1215");
 			Assert.True(view.gameObject.activeSelf);
+
+			Run("tap 75 1255", "tap 75 1255", "tap 360 765", "tap 360 840");	// the same file again takes over
+			View again = ViewManager.Active.GetViewById("testView");
+			Button button = again.GetChildById<Button>("button");
+			Assert.NotSame(view, again);
+			Assert.Same(button.transform.Find("label").GetComponent<Label>(), button.LabelLink);
+			Assert.Contains("TestAction button (Button)", ConsoleMessages());
 			Assert.Empty(Engine.Errors);
 		}
 
