@@ -91,9 +91,9 @@ namespace UIEditor.Node
 				// Maps progress to position. With start -50, end 50 and progress 0.25, the
 				// position is -25.
 				float position = _progress * (endValue - startValue) + startValue;
-				if (_orientation == ProgressOrientation.Horizontal) { 
+				if (pimp != null && _orientation == ProgressOrientation.Horizontal) { 
 					pimp.transform.localPosition = new Vector3 (position, pimp.transform.localPosition.y, pimp.transform.localPosition.z);
-				} else if (_orientation == ProgressOrientation.Vertical) { 
+				} else if (pimp != null && _orientation == ProgressOrientation.Vertical) { 
 					pimp.transform.localPosition = new Vector3 (pimp.transform.localPosition.x, position, pimp.transform.localPosition.z);
 				}
 				// Every listener must implement IProgress, because the foreach cast throws

@@ -96,6 +96,7 @@ namespace Game.Tests.UIEditorTests
 			bar.EndValue = 100;
 			new XMLStorer().SaveXML(loaded.transform, first);	// no track yet
 			bar.Background = bar;
+			bar.Progress = 0.5f;
 			new XMLStorer().SaveXML(loaded.transform, first);
 			UnityEngine.Object.DestroyImmediate(loaded);
 			new XMLLoader().Instantiate(first, out loaded);
@@ -107,6 +108,8 @@ namespace Game.Tests.UIEditorTests
 			Assert.Equal(new Vector3(0, 200, 0), button.transform.localPosition);
 			bar = loaded.GetComponentInChildren<ScrollBar>();
 			Assert.Same(bar, bar.Background);
+			Assert.Equal(0.5f, bar.Progress);
+			Assert.Equal(new Vector3(50, 0, 0), bar.Pimp.transform.localPosition);
 			bar.Progress = 0.25f;
 			Assert.Equal(new Vector3(25, 0, 0), bar.transform.Find("thumb").localPosition);
 			Assert.Empty(Engine.Errors);
