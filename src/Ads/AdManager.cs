@@ -206,11 +206,12 @@ namespace Ads
 
 
         /// <summary>
-        /// Adds one service per network whose flag is 1. Calling this twice adds every service
-        /// again, since the list is static.
+        /// Adds one service per network whose flag is 1. The list is static, so it is emptied first;
+        /// a second call, from a second load of the scene, builds it anew.
         /// </summary>
         public void InitAllAds()
         {
+            AdsServices.Clear();
 
             if (GMDataMngr.GameProgress.AdBuddizOn == 1)    { AdsServices.Add(ad_adbuddiz    = new Ad_AdBuddiz());    }
 

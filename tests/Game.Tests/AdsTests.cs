@@ -39,6 +39,18 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AdsStartAnewWhenTheGameSceneLoadsAgain()
+        {
+            StartGame();
+            Run("call HintView HintButtonAds", "wait 3.5");
+            Application.LoadLevel(2);
+            Run("wait 1");
+            var output = Printed("call HintView HintButtonAds", "wait 3.5");
+            Assert.Contains("AdManager: Show video - ", output);
+            Assert.Empty(Engine.Errors);
+        }
+
+        [Fact]
         public void WithNoReadyNetworkAnAdShowsTheNoAdsError()
         {
             StartGame();
