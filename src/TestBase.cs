@@ -5,10 +5,15 @@ using System.Collections.Generic;
 public class TestBase : MonoBehaviour {
     protected int buttonHeight = 60;
     /// <summary>
-    /// Read once when the component is created, so later resolution changes do not affect it.
+    /// Read once in Awake, as the engine allows no screen query while the component is
+    /// constructed, so later resolution changes do not affect it.
     /// </summary>
-    protected int mainWindowWidth = Screen.width - 120;
+    protected int mainWindowWidth;
     protected string status = string.Empty;
+
+    void Awake() {
+        mainWindowWidth = Screen.width - 120;
+    }
 
     protected bool Button(string label) {
         return GUILayout.Button(label, new GUILayoutOption[] {

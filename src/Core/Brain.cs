@@ -30,7 +30,7 @@ namespace Core
 
         public static string RandFigure()
         {
-            return Constant.Figures[UnityEngine.Random.Range(0, Constant.Figures.Length - 1)];
+            return Constant.Figures[UnityEngine.Random.Range(0, Constant.Figures.Length)];
         }
 
         public void Fill() {
@@ -46,8 +46,8 @@ namespace Core
                 List<int> freeLogicPoss = FindFreeLogicPos();
 
                 if (freeLogicPoss.Count > 0) {
-                    // Ceiling of a float in [0, Count-1] stays a valid index; Count 5 gives 0..4.
-                    int logicPos = freeLogicPoss[Mathf.CeilToInt(UnityEngine.Random.Range(0f, (freeLogicPoss.Count - 1)))];
+                    // The integer overload excludes the upper bound, so Count 5 gives 0..4, each alike.
+                    int logicPos = freeLogicPoss[UnityEngine.Random.Range(0, freeLogicPoss.Count)];
 
                     // Inverse of the encoding in FindFreeLogicPos: with 4 rows, pos 9 is row 1,
                     // column 2.
@@ -103,11 +103,11 @@ namespace Core
         public static UnityEngine.Vector2 HexCoord(int pos, UnityEngine.Vector2 size) {
             UnityEngine.Vector2 coord = UnityEngine.Vector2.zero;
 
-            // The last column of an even row is remapped from the end of the grid. Because shift
-            // is static, the result depends on earlier calls. For a 4x3 grid, the first such call
-            // with pos 3 yields 10, which is (2,2).
+            // The last column of an even row is remapped from the end of the grid, one place further
+            // back for each even row. For a 4x3 grid, pos 3 yields 10, which is (2,2), and pos 11
+            // yields 9.
             bool rightEdgeId = pos % size.x == (size.x - 1) && (((pos / (int)size.x) & 1) == 0);
-            shift = rightEdgeId ? shift + 1 : shift;
+            shift = rightEdgeId ? (pos / (int)size.x) / 2 + 1 : shift;
             pos = rightEdgeId ? (int)(size.x * size.y - shift - 1) : pos;
 
             coord.x = pos % size.x;

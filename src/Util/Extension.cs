@@ -15,17 +15,16 @@ namespace Util
         /// </summary>
         public static void Add<T>(this List<List<T>> list, int x, int y, T value) where T : new()
         {
-            // Grows rows until index x exists; AddRow appends one element to every existing inner
-            // list, so each call lengthens the rows rather than adding a new list.
+            // Grows the outer list until index x exists; AddColumn appends a new inner list sized
+            // like list[0], so the outer list must already hold at least one, or this throws.
             while (x >= list.Count)
             {
-                AddRow(list);
+                AddColumn(list);
             }
-            // Reads list[0], so the outer list must hold at least one inner list after the first
-            // loop, or this throws.
+            // AddRow appends one element to every inner list, so each call lengthens them all.
             while (y >= list[0].Count)
             {
-                AddColumn(list);
+                AddRow(list);
             }
             list[x][y] = value;
         }
@@ -51,8 +50,9 @@ namespace Util
         {
             int side = current.RaySide(origin);
             // 57.29578 converts radians to degrees; Acos gives 0..180, so this is the unsigned
-            // angle between the two directions.
-            float angle = 57.29578f * Mathf.Acos(Vector2.Dot(origin.normalized, current.normalized));
+            // angle between the ray's direction, from (x,y) to (z,w), and current. The dot product
+            // of two unit vectors can round past 1, where Acos has no answer, so it is clamped.
+            float angle = 57.29578f * Mathf.Acos(Mathf.Clamp(Vector2.Dot(new Vector2(origin.z - origin.x, origin.w - origin.y).normalized, current.normalized), -1f, 1f));
             // The sign from RaySide extends the result to 0..360; for example an unsigned 90 on
             // the negative side becomes 270.
             return side < 0 ? 360 - angle : angle;
@@ -224,10 +224,10 @@ namespace Util
 
         public static IList<T> Shuffle<T>(this IList<T> val)
         {
-            // Random.Range(int, int) excludes the upper bound, so j never equals i and an item
-            // never stays in place on a given step.
+            // Random.Range(int, int) excludes the upper bound, so i + 1 lets j equal i and an item
+            // may stay in place.
             for (int i = val.Count - 1; i > 0; i--)
-                val = val.Swap(UnityEngine.Random.Range(0, i), i);
+                val = val.Swap(UnityEngine.Random.Range(0, i + 1), i);
 
             return val;
         }

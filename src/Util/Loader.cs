@@ -135,22 +135,24 @@ namespace Util
 		public static bool CopyFilesToSandbox(string subFolder, string dstFolder = "", string extension = null)
 		{
 			TextAsset[] textAssets = Loader.LoadAssetsOfType<TextAsset>(subFolder);
+			bool copied = true;
 			foreach (TextAsset textAsset in textAssets)
 			{
-				// The return value is always true, whether or not each write succeeded.
-				Loader.WriteData(dstFolder, textAsset.name + (extension ?? ".xml"), textAsset.bytes);
+				// A failed write is remembered, and the rest are still tried.
+				copied &= Loader.WriteData(dstFolder, textAsset.name + (extension ?? ".xml"), textAsset.bytes);
 			}
-			return true;
+			return copied;
 		}
 		
 		public static bool CopyImagesToSandbox(string subFolder, string dstFolder = "", string extension = null)
 		{
 			UnityEngine.Texture2D[] textures = Loader.LoadAssetsOfType<UnityEngine.Texture2D>(subFolder);
+			bool copied = true;
 			foreach (UnityEngine.Texture2D texture in textures)
 			{
-				Loader.WriteData(dstFolder, texture.name + (extension ?? ".png"), texture.EncodeToPNG());
+				copied &= Loader.WriteData(dstFolder, texture.name + (extension ?? ".png"), texture.EncodeToPNG());
 			}
-			return true;
+			return copied;
 		}
 		
 		public static bool WriteData(string subDirectory, string fileName, string data)

@@ -59,6 +59,27 @@ namespace Game.Tests
 			Assert.Equal(9, Brain.GetCoord(new Vector2(1, 2), 4));
 			Assert.Equal(6, Brain.GetCoord(new Vector2(1, 2), 4, false));
 			Assert.Equal(new Vector2(2, 1), Brain.HexCoord(6, new Vector2(4, 3)));
+			for (int i = 0; i < 2; i++)   // the same cell maps alike every time
+			{
+				Assert.Equal(new Vector2(2, 2), Brain.HexCoord(3, new Vector2(4, 3)));
+				Assert.Equal(new Vector2(1, 2), Brain.HexCoord(11, new Vector2(4, 3)));
+			}
+			var figures = new HashSet<string>();
+			for (int i = 0; i < 500; i++) figures.Add(Brain.RandFigure());
+			Assert.Equal(Constant.Figures.Length, figures.Count);
+		}
+
+		[Fact]
+		public void ExtensionGrowsListsOfListsAndMeasuresAnglesToARay()
+		{
+			var cells = new List<List<int>> { new List<int> { 1 } };
+			Assert.True(System.Threading.Tasks.Task.Run(() => Util.Extension.Add(cells, 2, 3, 7)).Wait(5000));
+			Assert.Equal(3, cells.Count);
+			Assert.All(cells, inner => Assert.Equal(4, inner.Count));
+			Assert.Equal(7, cells[2][3]);
+			Assert.Equal(45f, Util.Extension.Angle(new Vector2(1, 1), new Vector4(0, 0, 2, 0)), 3);
+			Assert.Equal(315f, Util.Extension.Angle(new Vector2(1, -1), new Vector4(0, 0, 2, 0)), 3);
+			Assert.Equal(180f, Util.Extension.Angle(new Vector2(-1, -4), new Vector4(0, 0, 1, 4)), 3);   // rounding must not push Acos past 1
 		}
 
 		[Fact]
@@ -328,6 +349,14 @@ namespace Game.Tests
 			StartGame();
 			GridSettings settings = GameObject.Find("Grid").GetComponent<GridSettings>();
 			Core.Grid grid = Core.Grid.Instance;
+			bool firstTaken = false;   // the first free cell is drawn as often as any other
+			for (int n = 0; n < 40 && !firstTaken; n++)
+			{
+				foreach (var column in grid.Cells) foreach (var cell in column) { cell.level = 0; cell.visible = false; }
+				Brain.Instance.Fill();
+				firstTaken = grid.Cells[0][0].visible;
+			}
+			Assert.True(firstTaken);
 			foreach (var column in grid.Cells) foreach (var cell in column) { cell.level = 0; cell.visible = false; }
 			Brain.Instance.Fill();
 			var filled = new List<Node.Cell>();
