@@ -111,7 +111,7 @@ public class FarmItem : MonoBehaviour {
         Debug.Log("FARM " + number + " : DROP ");
 
         // если загрузка прибора
-        if (type == FarmItemType.empty){
+        if (type == FarmItemType.empty && Farm.Instance.dragObject.GetComponent<FarmItem>().type == FarmItemType.device){
 
             // The source icon must be copied before the source is freed, because SetFreeState
             // overwrites that icon with the plus sprite; swapping these two lines would drop the

@@ -2,6 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using System;
 using System.Collections;
+using System.Globalization;
 
 /// <summary>
 /// Owns the away-time bonus, the energy reserve that caps it, and the shop hint arrows. The
@@ -172,16 +173,16 @@ public class Idle : MonoBehaviour {
 
     public void SetIdleTime() {
         DateTime eee = DateTime.UtcNow;
-        // The time is stored as local-culture DateTime text and read back with DateTime.Parse, so
-        // both sides rely on the same culture format.
-        PlayerPrefs.SetString("idleStartTime", eee.ToString());
+        // The time is stored as invariant-culture DateTime text and read back the same way, so a
+        // change of the device's language or region between the two does not matter.
+        PlayerPrefs.SetString("idleStartTime", eee.ToString(CultureInfo.InvariantCulture));
         PlayerPrefs.SetFloat("idleCurEnergy", Constant.byteEnergyCurValue);
     }
 
     public float GetIdleTime() {
         DateTime now = DateTime.UtcNow;
         // With no saved time, the default is the current time, so the result is about 0 seconds.
-        DateTime stime = DateTime.Parse(PlayerPrefs.GetString("idleStartTime", System.DateTime.UtcNow.ToString()));
+        DateTime stime = DateTime.Parse(PlayerPrefs.GetString("idleStartTime", System.DateTime.UtcNow.ToString(CultureInfo.InvariantCulture)), CultureInfo.InvariantCulture);
         // Ticks are 100 ns, so dividing by 10^7 gives whole seconds. For example, 90.9 s away
         // counts as 90 or 91, depending on where the second boundaries fall.
         float dif = now.Ticks / 10000000L - stime.Ticks / 10000000L;

@@ -269,7 +269,7 @@ public class Shop : MonoBehaviour
         float height = ShopContent.sizeDelta.y - ShopScrollArea.rect.height;
         if (height > 0)
         {
-            ShopContent.anchoredPosition = new Vector3(ShopContent.position.x, height, ShopContent.position.z);
+            ShopContent.anchoredPosition = new Vector2(ShopContent.anchoredPosition.x, height);
         }
     }
 

@@ -1,5 +1,6 @@
 // Issue 8: the shop, idle income and energy, farm plots.
 using System;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -44,8 +45,12 @@ namespace Game.Tests
 
             Run("wait 0.1");
             Assert.True(device1.itemButton.interactable);
+            GameObject.Find("Canvas").transform.position = new Vector3(360, 640, 0);   // a screen-space canvas sits at the screen's centre
+            var content = Shop.Instance.ShopContent;
+            float contentX = content.anchoredPosition.x;
             Run("call Device1 LevelUp");
             Assert.Equal(480f, Constant.curScore);
+            Assert.Equal(new Vector2(contentX, content.sizeDelta.y - Shop.Instance.ShopScrollArea.rect.height), content.anchoredPosition);   // scrolled down, not sideways
             Assert.Equal("Device1|Lvl 1|1 B/s|+1 B/s|37 B|LVL UP", Row("Device1"));
             Assert.True(device1.buffingItem.gameObject.activeSelf);
             Assert.False(device1.nextItem.gameObject.activeSelf);
@@ -141,14 +146,27 @@ namespace Game.Tests
             Assert.Equal(90f, Constant.byteEnergyCurValue);
             Assert.Equal(0, MoneyControl.GetMoney());
 
-            Run("pause");
-            PlayerPrefs.SetString("idleStartTime", DateTime.UtcNow.AddSeconds(-30).ToString());
+            var culture = CultureInfo.CurrentCulture;
             var score = Constant.curScore;
+            try
+            {
+                CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+                Run("pause");
+                CultureInfo.CurrentCulture = new CultureInfo("en-US");   // the region is changed while the game is away
+                Run("resume");
+            }
+            finally { CultureInfo.CurrentCulture = culture; }
+            Assert.InRange(Constant.curScore, score, score + 2);
+            Assert.Empty(Engine.Errors);
+
+            Run("pause");
+            PlayerPrefs.SetString("idleStartTime", DateTime.UtcNow.AddSeconds(-30).ToString(CultureInfo.InvariantCulture));
+            score = Constant.curScore;
             Run("resume");
             Assert.InRange(Constant.curScore, score + 30, score + 32);
 
             Run("wait 2", "quit");
-            PlayerPrefs.SetString("idleStartTime", DateTime.UtcNow.AddSeconds(-1000).ToString());
+            PlayerPrefs.SetString("idleStartTime", DateTime.UtcNow.AddSeconds(-1000).ToString(CultureInfo.InvariantCulture));
             PlayerPrefs.Save();
             score = Constant.curScore;
             StartGame();
@@ -172,6 +190,9 @@ namespace Game.Tests
             Assert.Equal(Color.white, plots[4].icon.color);
             Assert.Equal(Farm.Instance.plusFree, plots[0].icon.sprite);
             Assert.Equal(0.5f, plots[0].icon.color.a);
+            Run("call FarmItem1 SetDragObject", "call FarmItem2 Drop", "call FarmItem11 SetDragObject", "call FarmItem3 Drop");
+            Assert.Equal(new[] { FarmItemType.empty, FarmItemType.empty, FarmItemType.empty }, plots.Skip(1).Take(3).Select(p => p.type));   // no device to move
+            Assert.Equal(FarmItemType.locked, plots[11].type);
 
             PlayerPrefs.SetInt("farmNumber", 3);
             Restart();
