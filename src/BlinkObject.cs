@@ -47,6 +47,11 @@ public class BlinkObject : MonoBehaviour
         }
     }
 
+	void OnDestroy()
+	{
+		_blinks.Remove(this);
+	}
+
 	public static bool Pause
 	{
 		set

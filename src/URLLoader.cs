@@ -58,8 +58,8 @@ internal class URLLoader : MonoBehaviour
             return;
 
         _bytesLoaded = 0;
-        // ContentLength is -1 when unknown, which makes the first progress check report DONE at
-        // once.
+        _progress = 0;
+        // ContentLength is -1 when unknown; then no progress is reported, only DONE at the end.
         _bytesTotal = (int) response.ContentLength;
         _loadingAllowed = true;
 
@@ -95,7 +95,7 @@ internal class URLLoader : MonoBehaviour
 
                     _bytesLoaded += count;
 
-                    LogProgress();
+                    LogProgress(count == 0);
 
                     // Reads one chunk per frame so the download never blocks a whole frame.
                     yield return null;
@@ -109,13 +109,13 @@ internal class URLLoader : MonoBehaviour
     /// <summary>
     /// Logging loading progress.
     /// </summary>
-    private void LogProgress()
+    private void LogProgress(bool finished)
     {
         // Percentage 0..100, so _progressDif of 0.1 means a report at most every 0.1 percentage
         // points.
         float temp = ((float) _bytesLoaded/(float) _bytesTotal)*100;
 
-        if (_bytesLoaded >= _bytesTotal)
+        if (finished)
         {
             OnStatusChange(LoaderStatus.DONE, "100% Completed");
         }
@@ -163,6 +163,7 @@ internal class URLLoader : MonoBehaviour
         
         // Any status other than 200 or 302 is reported as this fixed message.
         OnStatusChange(LoaderStatus.ERROR, "(404) Not Found");
+        tempResponse.Close();
 
         return null;
     }

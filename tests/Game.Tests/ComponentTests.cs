@@ -218,6 +218,9 @@ namespace Game.Tests
 			seen.Clear();
 			for (int i = 0; i < 300; i++) { Engine.Frame(1f / 30); seen.Add(renderer.enabled); }
 			Assert.Equal(2, seen.Count);
+			UnityEngine.Object.Destroy(blink.gameObject);
+			Engine.Frame(1f / 30);
+			Assert.Empty(BlinkObject._blinks);
 			Assert.Empty(Engine.Errors);
 		}
 
@@ -282,9 +285,10 @@ namespace Game.Tests
 					while (true)
 					{
 						var ctx = listener.GetContext();
-						if (ctx.Request.Url.AbsolutePath == "/data.bin")
+						if (ctx.Request.Url.AbsolutePath == "/data.bin" || ctx.Request.Url.AbsolutePath == "/chunked.bin")
 						{
-							ctx.Response.ContentLength64 = body.Length;
+							if (ctx.Request.Url.AbsolutePath == "/data.bin") ctx.Response.ContentLength64 = body.Length;
+							else ctx.Response.SendChunked = true;
 							ctx.Response.OutputStream.Write(body, 0, body.Length);
 						}
 						else ctx.Response.StatusCode = 404;
@@ -307,7 +311,15 @@ namespace Game.Tests
 				Assert.Equal("OPEN OK", statuses[0]);
 				Assert.Contains("PROGRESS", statuses[1]);
 				Assert.Equal("DONE 100% Completed", statuses[statuses.Count - 1]);
+				Assert.Single(statuses, s => s.StartsWith("DONE"));
 				Assert.Equal(body, File.ReadAllBytes(target));
+
+				statuses.Clear();
+				string chunked = Path.Combine(Util.Finder.Sandbox, "component-dl", "chunked.bin");
+				loader.Load("http://127.0.0.1:" + port + "/chunked.bin", "component-dl");
+				for (int i = 0; i < 10; i++) Engine.Frame(1f / 30);
+				Assert.Equal(new[] { "OPEN OK", "DONE 100% Completed" }, statuses);
+				Assert.Equal(body, File.ReadAllBytes(chunked));
 
 				URLLoader bad = null;
 				Engine.Build(() => { bad = new GameObject("bad").AddComponent<URLLoader>(); });
