@@ -269,6 +269,7 @@ public class GridSettings : MonoBehaviour
         for (var i = 0; i <= level; i++)
         {
             var r = new System.IO.StreamReader(PlayerPrefs.GetString(("Font_" + i)));
+            r.Close();
         }
     }
     public void getText(int levl)
@@ -281,8 +282,8 @@ public class GridSettings : MonoBehaviour
         FontSetPreview(levl);
         previewWatcher.transform.position = new Vector3(grid.PreviewCells[level].transform.position.x, grid.PreviewCells[level].transform.position.y, -10);
         // The preview camera size shrinks as maxCellLevel grows and widens with the screen aspect;
-        // the result is computed in integer math.
-        previewWatcher.orthographicSize = 100 * Screen.width / (Screen.height * Constant.maxCellLevel);
+        // the result is computed in floating point.
+        previewWatcher.orthographicSize = 100f * Screen.width / (Screen.height * Constant.maxCellLevel);
     }
 
     public void setScore(int depth)

@@ -76,16 +76,17 @@ public class OptionsViewController : MonoBehaviour
 	//*****************
 	public void GameCenter()
 	{
-		// Authentication is asynchronous, so the achievements UI is requested before its result is
-		// known.
+		// Authentication is asynchronous, so the achievements UI is requested once it succeeds.
 		if (!Social.localUser.authenticated)
 		{
 			Social.localUser.Authenticate((bool callback) =>
 			{
 				Debug.Log("User Authenticate: " +  callback ); 
+				if (callback) Social.ShowAchievementsUI ();
 			});
 		}
-		Social.ShowAchievementsUI ();
+		else
+			Social.ShowAchievementsUI ();
 	}
 
 	public void Sound(){	

@@ -260,7 +260,7 @@ namespace Node {
 			this.gameObject.GetComponent<Animation>().Stop ("FearCell");
 			// Resets rotation and scale after the animation is cut off so the cell doesn't stay in
 			// a mid-frame pose.
-			this.gameObject.transform.rotation = new Quaternion (0, 0, 0, 0);
+			this.gameObject.transform.rotation = Quaternion.identity;
 			this.gameObject.transform.localScale = new Vector3 (1, 1, 1);
 		}
 
@@ -316,6 +316,8 @@ namespace Node {
 			//Код, связанный с резайзингом
 			if (Screen.height > 2000) {
 				Constant.fontcoef = 0.04f;
+			} else {
+				Constant.fontcoef = 0.09f;
 			}
 			textMesh.fontSize = (int)(Constant.recomendedFontSize[textMesh.text.Length] * 3 * Constant.fontcoef * Screen.width);
 			textMesh2.fontSize = (int)(Constant.recomendedFontSize[3] * Constant.fontcoef * Screen.width);
@@ -327,7 +329,7 @@ namespace Node {
 			{
 				Constant.fontcoef = 0.95f * Constant.fontcoef;
 				textMesh.fontSize = (int)(Constant.recomendedFontSize[textMesh.text.Length] * 3 * Constant.fontcoef * Screen.width);
-				textMesh2.fontSize = (int)(Constant.fontcoef * Screen.width);				
+				textMesh2.fontSize = (int)(Constant.recomendedFontSize[3] * Constant.fontcoef * Screen.width);				
 			}
 		}
 

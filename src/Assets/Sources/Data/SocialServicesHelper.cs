@@ -300,10 +300,10 @@ namespace Assets.Sources.Data
         {
             if (!Social.localUser.authenticated)
             {
-                Social.localUser.Authenticate(callback => { Debug.Log("User Authenticate: " + callback); });
+                Social.localUser.Authenticate(callback => { Debug.Log("User Authenticate: " + callback); if (callback) Social.ShowLeaderboardUI(); });
             }
-            // The UI is opened right away and does not wait for the sign-in callback above.
-            Social.ShowLeaderboardUI();
+            else
+                Social.ShowLeaderboardUI();
         }
 
         /// <summary>
@@ -426,11 +426,11 @@ namespace Assets.Sources.Data
             }
             if (capa >= Mathf.Pow(2, 90) && (capa < Mathf.Pow(2, 90) * 10))
             {
-                Social.ReportProgress("<ACHIEVEMENT_CAPACITY_1_ID>", 100.00f, success => { Debug.Log(success); });
+                Social.ReportProgress("<ACHIEVEMENT_CAPACITY_25_ID>", 100.00f, success => { Debug.Log(success); });
             }
             if (capa >= Mathf.Pow(2, 90) * 10 && (capa < Mathf.Pow(2, 90) * 100))
             {
-                Social.ReportProgress("<ACHIEVEMENT_CAPACITY_1_ID>", 100.00f, success => { Debug.Log(success); });
+                Social.ReportProgress("<ACHIEVEMENT_CAPACITY_26_ID>", 100.00f, success => { Debug.Log(success); });
             }
         }
 
