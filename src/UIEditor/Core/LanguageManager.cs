@@ -13,7 +13,7 @@ namespace UIEditor.Core
    {
       private int _currentXml = 0;
       public List<XmlDocument> _languageList = new List<XmlDocument>();
-      string[] _supportLanguage = new string[1];
+      string[] _supportLanguage = new string[0];
 
 
       private static LanguageManager _instance;
@@ -28,8 +28,10 @@ namespace UIEditor.Core
                   {
                       if (_instance == null)
                       {
-                          _instance = new LanguageManager();
-                          _instance.LoadAll();
+                          // Published only once loaded, so a reader outside the lock never sees empty lists.
+                          LanguageManager manager = new LanguageManager();
+                          manager.LoadAll();
+                          _instance = manager;
                       }
                   }
               }
@@ -45,6 +47,7 @@ namespace UIEditor.Core
          if (!Directory.Exists(filepath))
          {
              // With no folder the lists stay empty, so lookups return null or the key itself.
+             _supportLanguage = new string[0];
              return;
          }
 

@@ -25,9 +25,10 @@ namespace UIEditor.Util
 		public static float Angle(this Vector2 current, Vector4 origin)
 		{
 			int side = RaySide(current, origin);
-			// The dot product uses all four components of origin normalized, but only the x and y
-			// of current. The result is a true angle only when the z and w of origin are zero.
-			float angle = Mathf.Rad2Deg * Mathf.Acos(Vector2.Dot(origin.normalized, current.normalized));
+			// Both directions start at the ray's start (x, y), as in the side test: the ray runs to
+			// (z, w), and current is a point.
+			Vector2 direction = new Vector2(origin.z - origin.x, origin.w - origin.y);
+			float angle = Mathf.Rad2Deg * Mathf.Acos(Vector2.Dot(direction.normalized, (current - new Vector2(origin.x, origin.y)).normalized));
 			return (side < 0) ? (360 - angle) : angle;
 		}
 
@@ -150,8 +151,8 @@ namespace UIEditor.Util
 				if (type == typeof(Color))
 				{
 					// Skips the five-character "RGBA(" prefix and the closing bracket, so the
-					// length minus 7 drops six characters in total.
-					string[] strs = str.Substring(5, str.Length - 7).Split(',');
+					// length minus 6 drops six characters in total.
+					string[] strs = str.Substring(5, str.Length - 6).Split(',');
 					float r = float.Parse(strs[0]);
 					float g = float.Parse(strs[1]);
 					float b = float.Parse(strs[2]);
@@ -222,7 +223,7 @@ namespace UIEditor.Util
 					float z1 = float.Parse(v3Str[2]);
 					return new Vector3(x1, y1, z1);
 				case "UnityEngine.Color":
-					string[] colorStr = value.Substring(5, value.Length - 7).Split(',');
+					string[] colorStr = value.Substring(5, value.Length - 6).Split(',');
 					float r = float.Parse(colorStr[0]);
 					float g = float.Parse(colorStr[1]);
 					float b = float.Parse(colorStr[2]);
@@ -246,9 +247,8 @@ namespace UIEditor.Util
 
 		public static Sprite Copy(this Sprite original)
 		{
-			// The pivot is the normalized rect centre, a direction vector. It is not the usual 0
-			// to 1 pivot fraction.
-			return Sprite.Create(original.texture, original.rect, original.rect.center.normalized);
+			// Sprite.pivot is in pixels, while Create takes the 0 to 1 fraction of the rect.
+			return Sprite.Create(original.texture, original.rect, new Vector2(original.pivot.x / original.rect.width, original.pivot.y / original.rect.height));
 		}
 
 		/// <summary>
@@ -450,12 +450,12 @@ namespace UIEditor.Util
 				Debug.Log("No such file");
 				return;
 			}
-			// oldName is matched only when bounded on both sides by a character that is not part
-			// of a name. A match at the very start or end of the file is not replaced.
+			// oldName is matched only where no character that is part of a name comes right before
+			// or after it; the neighbours are looked at, not taken, so "a a" renames both.
 			var reg = System.Text.RegularExpressions.Regex.Replace(
 				File.ReadAllText(filePath),
-				@"((?<pre>([^A-Za-z0-9_@]))(?:" + oldName + @")(?<post>([^A-Za-z0-9_@])))",
-				"${pre}" + newName + "${post}");
+				@"(?<![A-Za-z0-9_@])(?:" + System.Text.RegularExpressions.Regex.Escape(oldName) + @")(?![A-Za-z0-9_@])",
+				newName);
 			File.WriteAllText(filePath, reg);
 		}
 
@@ -503,10 +503,10 @@ namespace UIEditor.Util
 
 		public static IList<T> Shuffle<T>(this IList<T> val)
 		{
-			// Fisher-Yates order, but Range(0, i) with int bounds excludes i. An element therefore
-			// never stays at position i.
+			// Fisher-Yates order: Range with int bounds excludes the upper one, so i + 1 lets an
+			// element stay at position i.
 			for (int i = val.Count - 1; i > 0; i--)
-				val = val.Swap(UnityEngine.Random.Range(0, i), i);
+				val = val.Swap(UnityEngine.Random.Range(0, i + 1), i);
 			return val;
 		}
 
