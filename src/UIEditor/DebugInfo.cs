@@ -31,13 +31,13 @@ namespace UIEditor
 	        public string propertyPath;
 
 	        /// <summary>
-	        /// Resolved again on every read. A null result throws on ToString.
+	        /// Resolved again on every read. A null result reads as an empty string.
 	        /// </summary>
 	        public string Value
 	        {
 	            get
 	            {
-                    return PropertyResolver.GetPropertyValueFromString(_object, propertyPath).ToString();
+                    return Convert.ToString(PropertyResolver.GetPropertyValueFromString(_object, propertyPath));
 	            }
 	        }
 	    }
@@ -141,10 +141,10 @@ namespace UIEditor
 	        if (IsVisible)
 	            return false;
 
-            // Each touch appends two characters, the sign of x then the sign of y. A buffer longer
-            // than 10, or one holding a touch with non-negative y, is cleared before the next
+            // Each touch appends two characters, the sign of x then the sign of y. A buffer of 10
+            // or more, or one holding a touch with non-negative y, is cleared before the next
             // touch, so the pattern is at most five touches.
-            if (password.Length > 10  || password.Contains("*"))
+            if (password.Length >= 10  || password.Contains("*"))
                 password = string.Empty;
 
 	        if (touchPoint.x < 0)

@@ -13,10 +13,12 @@ namespace UIEditor.HUD
 
         public bool Contains(Vector2 point)
         {
-            // GUI rects have y growing downward, while screen points have y growing upward, so the
+            // The rect is where the button is drawn, scaled by Retina as the GUI matrix does. GUI
+            // rects have y growing downward, while screen points have y growing upward, so the
             // rect is flipped. Example: with Screen.height 800 and a rect at y 100, height 50, the
             // tested rect starts at y 650.
-            return new Rect(m_itemRect.x, Screen.height - m_itemRect.y - m_itemRect.height, m_itemRect.width, m_itemRect.height).Contains(point);
+            Rect rect = GetRect();
+            return new Rect(rect.x * ID.Setup.Retina, Screen.height - (rect.y + rect.height) * ID.Setup.Retina, rect.width * ID.Setup.Retina, rect.height * ID.Setup.Retina).Contains(point);
         }
 
         protected override void OnGUI()

@@ -65,8 +65,10 @@ namespace UIEditor.ID
         private static Vector2 GetMainGameViewSize()
         {
             // Reads the editor's game view size by reflection. Type.GetType returns null when the
-            // UnityEditor assembly is not loaded, so this only works inside the editor.
+            // UnityEditor assembly is not loaded, as in a player, where the screen size is used.
             System.Type T = System.Type.GetType("UnityEditor.GameView,UnityEditor");
+            if (T == null)
+                return new Vector2(Screen.width, Screen.height);
             System.Reflection.MethodInfo GetSizeOfMainGameView = T.GetMethod("GetSizeOfMainGameView",System.Reflection.BindingFlags.Static|System.Reflection.BindingFlags.NonPublic);
             System.Object Res = GetSizeOfMainGameView.Invoke(null,null);
             return (Vector2)Res;

@@ -32,7 +32,7 @@ namespace UIEditor.IO
             _xmlBase.Load(filePathBase);
             _xmlNew.Load(filePathNew);
 
-            if (_xmlBase.DocumentElement == _xmlNew.DocumentElement)
+            if (_xmlBase.DocumentElement.OuterXml == _xmlNew.DocumentElement.OuterXml)
             {
                 Debug.Log("No change in Xml");
                 return;
@@ -154,12 +154,12 @@ namespace UIEditor.IO
         }
 
         /// <summary>
-        /// Removes from updateNode each innermost GameObject left in the stripped base tree. Only
-        /// nodes with no GameObject children are removed.
+        /// Removes from updateNode each GameObject left in the stripped base tree that the new
+        /// description no longer has, and from the others the components left with them.
         /// </summary>
         public void RemoveWithXml(ref XmlNode diffNode, ref XmlNode updateNode)
         {
-            //Remove the furthest node
+            //Remove the nodes and components the new description dropped
 
             bool haveSubNode = false;
             if (diffNode.HasChildNodes)
@@ -175,10 +175,24 @@ namespace UIEditor.IO
                 }
             }
 
-            if (!haveSubNode)
-            {
-                XmlAttribute attr = diffNode.Attributes["Id"];
+            XmlAttribute attr = diffNode.Attributes["Id"];
 
+            if (attr != null && FindNodeDeep("GameObject", "Id", attr.Value, _xmlNew) != null)
+            {
+                // Still in the new description, so only the components left here were removed.
+                XmlNode nodeToUpdate = FindNodeDeep("GameObject", "Id", attr.Value, updateNode);
+                foreach (XmlNode subnode in diffNode.ChildNodes)
+                {
+                    XmlNode componentToRemove = nodeToUpdate != null && subnode.Name == "Component" ? FindNode("Component", "Name", subnode.Attributes["Name"].Value, nodeToUpdate) : null;
+                    if (componentToRemove != null)
+                    {
+                        Debug.Log("Remove Component " + subnode.Attributes["Name"].Value);
+                        nodeToUpdate.RemoveChild(componentToRemove);
+                    }
+                }
+            }
+            else if (!haveSubNode || attr != null)
+            {
                 if (attr != null)
                 {
                     XmlNode nodeToRemove = FindNodeDeep("GameObject", "Id", attr.Value, updateNode);

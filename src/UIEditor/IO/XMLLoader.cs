@@ -268,8 +268,8 @@ public class XMLLoader : MonoBehaviour
 		}
 		var reflect = Reflection.For (component).FieldOrProperty (name);
 		var value = reflect.GetValue ();
-		// Assumes every member is a property. A field match makes this cast throw.
-		var propertType = ((System.Reflection.PropertyInfo)reflect.CurrentMemberInfo).PropertyType;
+		// The member found may be a field as well as a property.
+		var propertType = reflect.CurrentMemberInfo is System.Reflection.FieldInfo ? ((System.Reflection.FieldInfo)reflect.CurrentMemberInfo).FieldType : ((System.Reflection.PropertyInfo)reflect.CurrentMemberInfo).PropertyType;
 		if (string.Compare (type, "List") == 0) {
 			if (isObjectLink) {
 				_listObjectLinks.Add (reflect, element);

@@ -140,6 +140,36 @@ namespace Game.Tests.UIEditorTests
 		}
 
 		[Fact]
+		public void ObjectsAndComponentsDroppedFromALayoutLeaveAnother()
+		{
+			Directory.CreateDirectory(Dir);
+			string changed = Path.Combine(Dir, "dropped.xml"), tablet = Path.Combine(Dir, "tablet.xml");
+			XmlDocument doc = Xml(Shipped);
+			XmlNode checkbox = doc.SelectSingleNode("//GameObject[@Name='checkbox']");
+			checkbox.RemoveChild(checkbox.SelectSingleNode("Component[@Name='SpriteRenderer']"));
+			XmlNode button = doc.SelectSingleNode("//GameObject[@Name='button']");
+			button.ParentNode.RemoveChild(button);
+			doc.Save(changed);
+			File.Copy(Shipped, tablet, true);
+
+			new XMLDifference().FindDifference(Shipped, changed, new[] { tablet });
+
+			doc = Xml(tablet);
+			Assert.NotNull(doc.SelectSingleNode("//GameObject[@Name='checkbox']/Component[@Name='Checkbox']"));
+			Assert.Null(doc.SelectSingleNode("//GameObject[@Name='checkbox']/Component[@Name='SpriteRenderer']"));
+			Assert.Null(doc.SelectSingleNode("//GameObject[@Name='button']"));
+		}
+
+		[Fact]
+		public void ALayoutSetsAStoredFieldOfAComponent()
+		{
+			Scene();
+			GameObject loaded;
+			new XMLLoader().Instantiate(System.Text.Encoding.UTF8.GetBytes("<?Meta ver=\"2\" ?><GameObject Name=\"p\"><Component Name=\"ParallaxObject\"><Property Name=\"_sensivity\">(1.0, 2.0)</Property></Component></GameObject>"), out loaded);
+			Assert.Equal(new Vector2(1, 2), loaded.GetComponent<ParallaxObject>().Sensivity);
+		}
+
+		[Fact]
 		public void PreviewerBrowsesToTheShippedLayoutAndRunsItsTestAction()
 		{
 			Previewer();
@@ -186,8 +216,24 @@ namespace Game.Tests.UIEditorTests
 			Assert.True((bool)Field(info, "isVisible"));
 			info.gameObject.transform.localPosition = new Vector3(1, 2, 0);
 			Assert.Equal("(1.0, 2.0, 0.0)", info.listField[0].Value);
+			info.Add(info.gameObject, "transform.parent");
+			Run("wait 0.1");
+			Assert.Equal("", info.listField[1].Value);
+			Assert.Empty(Engine.Errors);
 			Run("tap 695 1255");
 			Assert.False((bool)Field(info, "isVisible"));
+		}
+
+		[Fact]
+		public void HudButtonTakesTouchesWhereItIsDrawn()
+		{
+			Scene();
+			Assert.Equal(new Vector2(720, 1280), Setup.ScreenSize);
+			var button = new GameObject("hud").AddComponent<UIEditor.HUD.HUDButton>();
+			button.m_itemRect = new Rect(-10, 10, 100, 50);
+			button.m_snapHorizon = UIEditor.HUD.HUDBase.ESnapHorizon.Right;
+			Assert.True(button.Contains(new Vector2(650, 1240)));
+			Assert.False(button.Contains(new Vector2(40, 1240)));
 		}
 
 		[Fact]
