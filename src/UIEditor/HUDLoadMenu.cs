@@ -37,7 +37,8 @@ namespace UIEditor
 					// with empty text means go up one level.
 					if( 0 == index && true == selectionGrid.ContentText[0].Equals( string.Empty ) ) // the goto parent button
 					{
-						_currentDirectory = System.IO.Directory.GetParent( _currentDirectory ).FullName;
+						// At the filesystem root there is no parent, so the listing stays there.
+						_currentDirectory = ( System.IO.Directory.GetParent( _currentDirectory ) ?? new System.IO.DirectoryInfo( _currentDirectory ) ).FullName;
 					}
 					else
 					{

@@ -81,7 +81,7 @@ namespace UIEditor.Util
 
         public object Call(MethodBase method, object[] parameters = null)
         {
-            if (AssemblyTypes.Count == 0)
+            if (AssemblyTypes == null || AssemblyTypes.Count == 0)
             {
                 throw new ArgumentNullException("Sorry, There is no such method");
             }

@@ -83,12 +83,15 @@ namespace UIEditor.Util
 			try
 			{
 				// FileMode.Append creates the file when it is missing.
-				FileStream fs = new FileStream(path, FileMode.Append, FileAccess.Write);
-				BinaryWriter operStream = new BinaryWriter(fs);
-				operStream.Write(data);
+				// using closes the file also when a write throws.
+				using (FileStream fs = new FileStream(path, FileMode.Append, FileAccess.Write))
+				{
+					BinaryWriter operStream = new BinaryWriter(fs);
+					operStream.Write(data);
 
-				operStream.Close();
-				fs.Close();
+					operStream.Close();
+					fs.Close();
+				}
 
 				return true;
 			}
@@ -289,9 +292,11 @@ namespace UIEditor.Util
 			try
 			{
 				// FileMode.Create truncates an existing file, so earlier contents are replaced.
-				FileStream fs = new FileStream(path, FileMode.Create);
-				fs.Write(data, 0, data.Length);
-				fs.Close();
+				using (FileStream fs = new FileStream(path, FileMode.Create))
+				{
+					fs.Write(data, 0, data.Length);
+					fs.Close();
+				}
 				return true;
 			}
 			catch (Exception e)
