@@ -163,7 +163,7 @@ namespace UIEditor.BMFont
             //Вычисляем необходимый коэффициент, чтобы шрифт соответствовал минимальному
             float fCoef = (float)_fontSize / (float)_font.Font.FontSize;
             //Вычисляем пробел
-            float spaceW = _fontSize / 2 * fCoef;
+            float spaceW = _font.Font.FontSize / 2f * fCoef;
             //Собираем mesh
             int length = chars.Count;
             Vector2[] uv1 = new Vector2[4 * length];

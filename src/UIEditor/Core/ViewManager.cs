@@ -156,6 +156,8 @@ namespace UIEditor.Core
         
             XMLLoader loader = new XMLLoader();
             loader.Instantiate(cur, out obj);
+            // Removed managers stay until the frame's end, so the loaded one is made Active here.
+            _activeViewManager = obj.GetComponent<ViewManager>();
             // With no matching file the camera keeps the size set above.
             if (!string.IsNullOrEmpty(cur))
             {

@@ -115,9 +115,9 @@ namespace UIEditor.Node
 					act();
 					return;
 				}
-				// Playing the same clip again before it finishes throws on the duplicate key.
-				// StopAnimation removes the entry first.
-				_runingAnimation.Add (clipName, act);
+				// Playing the same clip again before it finishes replaces the callback and its wait.
+				this.StopCoroutine ("WaitCompliteAnimation");
+				_runingAnimation [clipName] = act;
 				this.StartCoroutine ("WaitCompliteAnimation", clipName);
 			} else {
 				ApplyReverse (key, clipName);
@@ -134,7 +134,7 @@ namespace UIEditor.Node
 		}
 
 		private void ApplyReverse(string key, string clipName){
-			var reverse = _animationsReverse[key=="hide" ? 1 : 0];
+			var reverse = AnimationsReverse[key=="hide" ? 1 : 0];
 			if(reverse){
 				_anim[clipName].speed = -1;
 				// Reverse play starts at the end, e.g. a 0.5 s clip starts at time 0.5 with speed
@@ -151,9 +151,9 @@ namespace UIEditor.Node
 		{
 			var clip = _associateAnimationClip.IsValueSetForKey (key) ? _associateAnimationClip [key] : null;
 			if (clip != null) {
-				// Removing the callback keeps a stopped hide from hiding the node later. The
-				// waiting coroutine is not stopped.
+				// Removing the callback and its wait keeps a stopped hide from hiding the node later.
 				_runingAnimation.Remove (clip.name);
+				this.StopCoroutine ("WaitCompliteAnimation");
 				_anim.Stop (clip.name);
 			}
 		}

@@ -98,7 +98,7 @@ public class Button : ButtonStandartBase
         {
             Debug.Log("InitPropertyWithXml "+version);
 
-            if (label != null && label.GetComponent<Label>() == null)
+            if (label != null && label.GetComponent<Label>() != null)
             {
 
                 return;

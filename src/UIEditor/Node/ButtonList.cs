@@ -65,7 +65,7 @@ namespace UIEditor.Node
 		
 		public override void RemoveState (ButtonState bs)
 		{
-			GeListState (_prevState).Clear ();
+			GeListState (bs)?.Clear ();
 		}
 		
 		/// <summary>
@@ -79,7 +79,7 @@ namespace UIEditor.Node
 					State = ButtonState.Default;
 				}
 			} else {
-				foreach (VisualNode element in GeListState (_prevState)) {
+				foreach (VisualNode element in GeListState (_prevState) ?? new List<VisualNode> ()) {
 					if (element != null) {
 						element.IsVisible = false;
 					}

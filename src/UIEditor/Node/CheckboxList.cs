@@ -56,7 +56,7 @@ namespace UIEditor.Node
 				if (_checkedState != value) {
 				List<VisualNode> listID = GeListState (State, value);
 					if (listID != null) {
-						foreach (VisualNode element in GeListState(State, _checkedState)) {
+						foreach (VisualNode element in GeListState(State, _checkedState) ?? new List<VisualNode> ()) {
 							if (element != null) {
 								element.IsVisible = false;
 							}
@@ -120,7 +120,7 @@ namespace UIEditor.Node
 		
 		public override void RemoveState (ButtonState bs)
 		{
-			GeListState (_prevState, _checkedState).Clear ();
+			GeListState (bs, _checkedState)?.Clear ();
 		}
 		
 		/// <summary>
@@ -134,7 +134,7 @@ namespace UIEditor.Node
 					State = ButtonState.Default;
 				}
 			} else {
-				foreach (VisualNode element in GeListState(_prevState, _checkedState)) {
+				foreach (VisualNode element in GeListState(_prevState, _checkedState) ?? new List<VisualNode> ()) {
 					if (element != null) {
 						element.IsVisible = false;
 					}

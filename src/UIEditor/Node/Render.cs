@@ -50,7 +50,8 @@ namespace UIEditor.Node
 				
 			// The width aspect*size.y equals size.x, so the texture is size times Retina in
 			// pixels. For example, 128x64 with Retina 2 gives 256x128. Depth 0 means no depth
-			// buffer. Every call builds a new texture.
+			// buffer. Every call builds a new texture and releases the one before.
+			if (_camera.targetTexture != null) _camera.targetTexture.Release ();
 			_camera.targetTexture = new RenderTexture (Mathf.CeilToInt (_camera.aspect * size.y * UIEditor.ID.Setup.Retina),  
 					Mathf.CeilToInt (size.y * UIEditor.ID.Setup.Retina), 0, RenderTextureFormat.ARGB32);
 			_camera.targetTexture.name = name + "RTT";

@@ -188,9 +188,10 @@ namespace UIEditor.Node
 				pimp.sprite = SpriteInState (bs);
 				return true;
 			} else {
-				// On failure, the object's own SpriteRenderer becomes the thumb, but this call
+				// Without a thumb, the object's own SpriteRenderer becomes the thumb, but this call
 				// still returns false.
-				pimp = gameObject.GetComponent<SpriteRenderer> ();
+				if (pimp == null)
+					pimp = gameObject.GetComponent<SpriteRenderer> ();
 				Debug.LogError ("Not initialize body");
 				return false;
 			}

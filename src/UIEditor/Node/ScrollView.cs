@@ -260,8 +260,9 @@ namespace UIEditor.Node
 		
 		public void RemoveListener(MonoBehaviour listener)
 		{
-			((IProgress)listener).RemoveListener(this);
-			listListener.Remove(listener);
+			// Like AddListener, only a listed entry is asked back, so two views stop after one round.
+			if ( listListener.Remove(listener) )
+				((IProgress)listener).RemoveListener(this);
 		}
 
 		public void SetInCenterPosition(Vector2 pos)
@@ -331,7 +332,6 @@ namespace UIEditor.Node
 				}
 				else
 				{
-					beginTouch = touchPoint;
 					return true;
 				}
 			}
@@ -423,14 +423,14 @@ namespace UIEditor.Node
 				{
 					// Example: end 0, position 20, step 10, zone 100 gives factor 1 - 0.3 = 0.7
 					// and a step of 7.
-					float p = Mathf.Lerp(1.0f,0.0f,Mathf.Abs( (_endPosition - currentPos + v) / zone ));
+					float p = Mathf.Lerp(1.0f,0.0f,Mathf.Abs( (currentPos + v - _endPosition) / zone ));
 
 					x = v * p;
 					return true;
 				}
 				else if( (currentPos + v) * direct < _startPosition * direct && _startPosition*v <= 0 )
 				{
-					float p = Mathf.Lerp(1.0f,0.0f,Mathf.Abs( (_startPosition - currentPos + v) / zone));
+					float p = Mathf.Lerp(1.0f,0.0f,Mathf.Abs( (currentPos + v - _startPosition) / zone));
 
 					x = v * p;
 					return true;

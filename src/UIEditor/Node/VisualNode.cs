@@ -109,8 +109,8 @@ namespace UIEditor.Node
 		//----------------------------------------------
 		public VisualNode Parent { 
 			get	{ 
-				// Cached after the first read. This needs a parent transform.
-				if(_parent == null)
+				// Cached until the node moves to another parent. This needs a parent transform.
+				if(_parent == null || _parent.transform != transform.parent)
 					_parent = transform.parent.GetComponent<VisualNode>(); 
 				return _parent; 
 			} 
@@ -162,6 +162,8 @@ namespace UIEditor.Node
 			// A single id resolves to the params overload, which searches direct children only.
 			VisualNode ch = GetChildById (id);
 			if (ch == null) return false;
+			// Destroy waits for the frame's end, so the child leaves the hierarchy now.
+			ch.transform.parent = null;
 			Destroy (ch.gameObject);
 			FindChild ();
 			return true;
@@ -191,8 +193,12 @@ namespace UIEditor.Node
 		//--------------------------------------------
 		public bool AddChild (VisualNode child)
 		{
+			Transform oldParent = child.transform.parent;
 			child.transform.parent = this.transform;
 			FindChild ();
+			// The node's former parent drops it from its list too.
+			if (oldParent != null && oldParent.GetComponent<VisualNode> () != null)
+				oldParent.GetComponent<VisualNode> ().FindChild ();
 			return true;
 		} 	
 		
