@@ -2,6 +2,7 @@ using UnityEngine;
 using Core;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 /// <summary>
 /// Counts play time, saves it, and ends sessions on pause and on quit. It also creates named
@@ -52,16 +53,17 @@ public class GameTimer : MonoBehaviour
         // timestamp is taken in seconds: 1000 ms times 10000 ticks per ms. For example, 60 adds
         // 600,000,000 ticks. Note that new DateTime(ticks) has Kind Unspecified.
         startTime = new DateTime( ticks + timestamp * 1000 * 10000  );
-        // The value is stored with DateTime.ToString and read back with DateTime.Parse, so both
-        // depend on the current culture format, and the seconds are truncated.
-        PlayerPrefs.SetString("HintUnlockDateTime_"+ hintName, startTime.ToString() );
+        // The value is stored with DateTime.ToString and read back with DateTime.Parse, both in the
+        // invariant culture, so a change of the device's language or region between the two does
+        // not matter; the seconds are truncated.
+        PlayerPrefs.SetString("HintUnlockDateTime_"+ hintName, startTime.ToString(CultureInfo.InvariantCulture) );
     }
 
     public static bool GetHintAvailability( String hintName )
     {
         DateTime startTime = DateTime.UtcNow;
         // With no saved key the default is "now", so the hint counts as available.
-        startTime = DateTime.Parse( PlayerPrefs.GetString ( "HintUnlockDateTime_" + hintName, startTime.ToString() ) );
+        startTime = DateTime.Parse( PlayerPrefs.GetString ( "HintUnlockDateTime_" + hintName, startTime.ToString(CultureInfo.InvariantCulture) ), CultureInfo.InvariantCulture );
         return DateTime.UtcNow >= startTime;
     }
 
@@ -69,7 +71,7 @@ public class GameTimer : MonoBehaviour
     {
         DateTime start = DateTime.UtcNow;
         long startTicks = start.Ticks;
-        DateTime startTime = DateTime.Parse( PlayerPrefs.GetString ( "HintUnlockDateTime_" + hintName, start.ToString() ) );
+        DateTime startTime = DateTime.Parse( PlayerPrefs.GetString ( "HintUnlockDateTime_" + hintName, start.ToString(CultureInfo.InvariantCulture) ), CultureInfo.InvariantCulture );
         long currentTimeTicks = startTime.Ticks;
 
         // Remaining seconds, dividing ticks by 10,000,000; the result is negative once the unlock

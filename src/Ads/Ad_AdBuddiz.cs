@@ -54,7 +54,7 @@ namespace Ads
         /// </summary>
         public bool inBlackList(string country)
         {
-            return CountriesBlacklisted.Contains(AdManager.current_country);
+            return CountriesBlacklisted.Contains(country);
         }
 
         public int GetInterstitialPriority()

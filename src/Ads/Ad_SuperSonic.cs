@@ -47,7 +47,7 @@ namespace Ads
             return adName;
         }
         public bool inBlackList(string country){
-            return CountriesBlacklisted.Contains(AdManager.current_country);
+            return CountriesBlacklisted.Contains(country);
         }
         public int GetInterstitialPriority(){
             return interstitialPriority;

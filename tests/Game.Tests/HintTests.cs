@@ -189,12 +189,17 @@ namespace Game.Tests
             StartAtLevel(2);
             Run("key LeftArrow", "wait 1");
             Use("HintBackClick");
-            TapCell(0, 0);
+            var culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try { TapCell(0, 0); }    // the unlock time is saved in one region, read after a restart in another
+            finally { CultureInfo.CurrentCulture = culture; }
             AssertCooling(HintType.Undo);
             Run("wait 100");
             Assert.InRange(GameTimer.GetTimer(1).interval, 17890, 17910);
 
-            Restart();
+            CultureInfo.CurrentCulture = new CultureInfo("en-US");
+            try { Restart(); }
+            finally { CultureInfo.CurrentCulture = culture; }
             Assert.Equal(0, Constant.HintsAvailability[1]);
             Assert.InRange(GameTimer.GetTimer(1).interval, 17900, 18000);    // the saved unlock time is a clock time
             Run("call GameView HintBackClick");
