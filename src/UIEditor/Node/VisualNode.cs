@@ -193,12 +193,12 @@ namespace UIEditor.Node
 		//--------------------------------------------
 		public bool AddChild (VisualNode child)
 		{
-			Transform oldParent = child.transform.parent;
+			VisualNode oldParent = child.transform.parent != null ? child.transform.parent.GetComponent<VisualNode> () : null;
 			child.transform.parent = this.transform;
 			FindChild ();
 			// The node's former parent drops it from its list too.
-			if (oldParent != null && oldParent.GetComponent<VisualNode> () != null)
-				oldParent.GetComponent<VisualNode> ().FindChild ();
+			if (oldParent != null)
+				oldParent.FindChild ();
 			return true;
 		} 	
 		
