@@ -692,7 +692,7 @@ namespace Core
         public IEnumerator CellRegresAnimation(Node.Cell cell)
         {
             GameManager.lockField = true;
-            float tmpy = cell.transform.position.y;
+            float startY = cell.transform.position.y;
             float dy = cell.SpriteBase.bounds.max.y;
             // Steps the cell down one level at a time until it reaches the player's Level, adding
             // 2^level points at each step. Level 5 against player Level 3 adds 32 then 16. Each
@@ -707,13 +707,13 @@ namespace Core
                 {
                     cell.transform.localScale = new Vector3(1, cell.transform.localScale.y - 4.0f * Time.deltaTime, 1);
 
-                    cell.transform.position = new Vector3(cell.transform.position.x, tmpy + (1 - cell.transform.localScale.y) * Mathf.Abs(dy),
+                    cell.transform.position = new Vector3(cell.transform.position.x, startY + (1 - cell.transform.localScale.y) * Mathf.Abs(dy),
                                                                     cell.transform.position.z);
                     yield return null;
                 }
 
                 cell.transform.localScale = new Vector3(1, 1, 1);
-                cell.transform.position = new Vector3(cell.transform.position.x, tmpy,
+                cell.transform.position = new Vector3(cell.transform.position.x, startY,
                                                                     cell.transform.position.z);
                 cell.ChangeLevel(cell.level);
             }
@@ -1639,20 +1639,20 @@ namespace Core
             LevelQueue = new List<List<int>>[Constant.maxBackMovesNumber];
             for (int k = 0; k < Constant.maxBackMovesNumber; k++)
             {
-                var mp = new List<List<int>>();
+                var snapshot = new List<List<int>>();
 
                 // Undo snapshots are read as 4x4 whatever the Size, with saved keys
                 // "backLevel_k_i_j".
                 for (int i = 0; i < 4; i++)
                 {
-                    var iq = new List<int>();
+                    var columnLevels = new List<int>();
                     for (int j = 0; j < 4; j++)
                     {
-                        iq.Add(PlayerPrefs.GetInt("backLevel_" + k + '_' + i + '_' + j, 0));
+                        columnLevels.Add(PlayerPrefs.GetInt("backLevel_" + k + '_' + i + '_' + j, 0));
                     }
-                    mp.Add(iq);
+                    snapshot.Add(columnLevels);
                 }
-                LevelQueue[k] = mp;
+                LevelQueue[k] = snapshot;
             }
             backMovesCounter = PlayerPrefs.GetInt("backMoveCounter", 0);
             backCells = new List<List<Node.Cell>>();
@@ -1666,21 +1666,21 @@ namespace Core
                 backCells.Add(col);
             }
 
-            // Despite the name, this is true only when no cell is at or above the player's Level.
-            // Such a board counts as new, gets the tutorial and four fresh tiles.
-            bool isAllZero = true;
+            // True only when no cell is at or above the player's Level. Such a board counts as
+            // new, gets the tutorial and four fresh tiles.
+            bool noCellAtLevel = true;
             for (int i = 0; i < Cells.Count; i++)
             {
                 for (int j = 0; j < Cells[i].Count; j++)
                 {
                     if (Cells[i][j].level >= GMDataMngr.GameProgress.Level)
                     {
-                        isAllZero = false;
+                        noCellAtLevel = false;
                     }
                 }
             }
 
-            if (isAllZero)
+            if (noCellAtLevel)
             {
                 GameManager.main_VC.tutorial_VC.SetStartTutorialVisible(true);
                 for (int i = 0; i < 4; i++)
