@@ -29,7 +29,7 @@ namespace Core
         // Настройки с размерностью
         private GridSettings gridSettings;
         // Матрица 4х4
-        private static Vector2 _size = new Vector2(4, 4);
+        private static Vector2 _size = new Vector2(Constant.curGridx, Constant.curGridy);
 
         /// <summary>
         /// Размеры клетки на экране
@@ -510,7 +510,7 @@ namespace Core
         public void StartChangeCellAlfaAnimation(int i, int j)
         {
             // Neighbour bounds are fixed at 4, not Size, so this expects a 4x4 grid.
-            if (i + 1 < 4 && Cells[i + 1][j].level > 0)
+            if (i + 1 < Constant.curGridx && Cells[i + 1][j].level > 0)
             {
                 Cells[i + 1][j].PlayAlfaChangeAnimation();
             }
@@ -518,7 +518,7 @@ namespace Core
             {
                 Cells[i - 1][j].PlayAlfaChangeAnimation();
             }
-            if (j + 1 < 4 && Cells[i][j + 1].level > 0)
+            if (j + 1 < Constant.curGridy && Cells[i][j + 1].level > 0)
             {
                 Cells[i][j + 1].PlayAlfaChangeAnimation();
             }
@@ -1303,7 +1303,7 @@ namespace Core
             }
 
             // A restarted board gets four random tiles, at Level 1 after a full Reset.
-            for (int i = 0; i < 4; i++)
+            for (int i = 0; i < Constant.startElementsNumber; i++)
             {
                 ShowNewRandomCell();
             }
@@ -1643,10 +1643,10 @@ namespace Core
 
                 // Undo snapshots are read as 4x4 whatever the Size, with saved keys
                 // "backLevel_k_i_j".
-                for (int i = 0; i < 4; i++)
+                for (int i = 0; i < Constant.curGridx; i++)
                 {
                     var columnLevels = new List<int>();
-                    for (int j = 0; j < 4; j++)
+                    for (int j = 0; j < Constant.curGridy; j++)
                     {
                         columnLevels.Add(PlayerPrefs.GetInt("backLevel_" + k + '_' + i + '_' + j, 0));
                     }
@@ -1683,7 +1683,7 @@ namespace Core
             if (noCellAtLevel)
             {
                 GameManager.main_VC.tutorial_VC.SetStartTutorialVisible(true);
-                for (int i = 0; i < 4; i++)
+                for (int i = 0; i < Constant.startElementsNumber; i++)
                 {
                     ShowNewRandomCell();
                 }
