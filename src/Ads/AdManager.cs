@@ -133,8 +133,7 @@ namespace Ads
 
             var sortedList = from entry in priorityList orderby entry.Value ascending select entry;
 
-            var finishVideoList = sortedList.Where(s => VideoAdsList.Contains(s.Key)).Select(s => s.Key).ToList();
-            return finishVideoList;
+            return sortedList.Where(s => VideoAdsList.Contains(s.Key)).Select(s => s.Key).ToList();
         }
 
         /// <summary>
@@ -152,8 +151,7 @@ namespace Ads
 
             var sortedList = from entry in priorityList orderby entry.Value ascending select entry;
 
-            var finishInterstitialList =sortedList.Where(s => InterstitialAdsList.Contains(s.Key)).Select(s => s.Key).ToList();
-            return finishInterstitialList;
+            return sortedList.Where(s => InterstitialAdsList.Contains(s.Key)).Select(s => s.Key).ToList();
         }
 
 

@@ -1631,8 +1631,7 @@ namespace Core
                 for (int j = 0; j < Cells[i].Count; j++)
                 {
                     // A missing save key reads as 0, an empty cell.
-                    int grid_log_value = PlayerPrefs.GetInt("cellLevel_" + i + "_" + j, 0);
-                    Cells[i][j].level = grid_log_value;
+                    Cells[i][j].level = PlayerPrefs.GetInt("cellLevel_" + i + "_" + j, 0);
                 }
             }
 

@@ -74,10 +74,9 @@ namespace UnityEngine
 			string format = string.Empty;
 			for (int i = 0; i < message.Length; i++)
 			{
-				string text = format;
 				format = string.Concat(new object[]
 				{
-					text,
+					format,
 					"{",
 					i,
 					"}  :  "

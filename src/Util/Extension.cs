@@ -197,8 +197,7 @@ namespace Util
         {
             int index = str.IndexOf(removeStr);
             // Only the first match is removed, and the comparison follows the current culture.
-            string result = index < 0 ? str : str.Remove(index, removeStr.Length);
-            return result;
+            return index < 0 ? str : str.Remove(index, removeStr.Length);
         }
 
         /// <summary>
@@ -207,8 +206,7 @@ namespace Util
         public static string RemoveToEnd(this string str, string fromStr)
         {
             int index = str.IndexOf(fromStr);
-            string result = index < 0 ? str : str.Remove(index, str.Length - index);
-            return result;
+            return index < 0 ? str : str.Remove(index, str.Length - index);
         }
 
         /// <summary>

@@ -34,8 +34,7 @@ namespace Util
 		
 		public static bool CreateDirectory(string path)
 		{
-			bool exists = Directory.Exists(path);
-			if (exists)
+			if (Directory.Exists(path))
 			{
 				return true;
 			}
@@ -55,8 +54,7 @@ namespace Util
 		
 		public static bool DeleteDirectory(string path)
 		{
-			bool exists = Directory.Exists(path);
-			if (!exists)
+			if (!Directory.Exists(path))
 			{
 				UnityEngine.Log.Message("No such file or directory", new object[0]);
 				return false;
