@@ -30,7 +30,7 @@ namespace Util
 		{
 			get
 			{
-				return "Materials";
+				return Loader._materialsPath;
 			}
 		}
 		
@@ -38,7 +38,7 @@ namespace Util
 		{
 			get
 			{
-				return "Images";
+				return Loader._imagesPath;
 			}
 		}
 		
@@ -46,7 +46,7 @@ namespace Util
 		{
 			get
 			{
-				return "Prefabs";
+				return Loader._prefabsPath;
 			}
 		}
 		
@@ -54,7 +54,7 @@ namespace Util
 		{
 			get
 			{
-				return "Recs";
+				return Loader._recsPath;
 			}
 		}
 		
@@ -222,19 +222,19 @@ namespace Util
 			Loader._images = new Dictionary<string, UnityEngine.Texture2D>();
 			Loader._prefabs = new Dictionary<string, UnityEngine.GameObject>();
 			Loader._recs = new Dictionary<string, byte[]>();
-			UnityEngine.Material[] materials = Loader.LoadAssetsOfType<UnityEngine.Material>("Materials");
+			UnityEngine.Material[] materials = Loader.LoadAssetsOfType<UnityEngine.Material>(Loader._materialsPath);
 			foreach (UnityEngine.Material material in materials)
 			{
 				Loader._materials[material.name] = material;
 			}
-			UnityEngine.Texture2D[] images = Loader.LoadAssetsOfType<UnityEngine.Texture2D>("Images");
+			UnityEngine.Texture2D[] images = Loader.LoadAssetsOfType<UnityEngine.Texture2D>(Loader._imagesPath);
 			foreach (UnityEngine.Texture2D image in images)
 			{
 				// Later images whose names differ only after '@' overwrite earlier ones under the
 				// same key.
 				Loader._images[Extension.RemoveToEnd(image.name, "@")] = image;
 			}
-			UnityEngine.GameObject[] prefabs = Loader.LoadAssetsOfType<UnityEngine.GameObject>("Prefabs");
+			UnityEngine.GameObject[] prefabs = Loader.LoadAssetsOfType<UnityEngine.GameObject>(Loader._prefabsPath);
 			foreach (UnityEngine.GameObject prefab in prefabs)
 			{
 				Loader._prefabs[prefab.name] = prefab;
