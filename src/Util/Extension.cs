@@ -173,12 +173,12 @@ namespace Util
 
         public static float Proj(this Vector2 current, Vector4 onto)
         {
-            var tmp1 = new Vector2(onto.x, onto.y);
-            var tmp2 = new Vector2(onto.z, onto.w);
+            var rayStart = new Vector2(onto.x, onto.y);
+            var rayEnd = new Vector2(onto.z, onto.w);
 
             // The vector is built from (x,y) to (z,w) and normalized, so the result is current's
             // scalar projection onto that direction.
-            var v = (tmp2 - tmp1).normalized;
+            var v = (rayEnd - rayStart).normalized;
 
             return Vector2.Dot(v, current);
         }

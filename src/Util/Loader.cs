@@ -82,16 +82,16 @@ namespace Util
 		
 		public static Dictionary<string, object[]> GetRecs(string pattern)
 		{
-			Dictionary<string, object[]> temp = new Dictionary<string, object[]>();
+			Dictionary<string, object[]> matches = new Dictionary<string, object[]>();
 			foreach (KeyValuePair<string, byte[]> valuePair in Loader._recs)
 			{
 				if (valuePair.Key.Contains(pattern))
 				{
 					// Each match is deserialized again on every call; nothing is cached.
-					temp.Add(valuePair.Key, Loader.GetRec(valuePair.Key));
+					matches.Add(valuePair.Key, Loader.GetRec(valuePair.Key));
 				}
 			}
-			return temp;
+			return matches;
 		}
 		
 		public static object[] GetRec(string name)
@@ -101,15 +101,15 @@ namespace Util
 			{
 				return null;
 			}
-			object[] tempData;
+			object[] rec;
 			using (MemoryStream stream = new MemoryStream(data))
 			{
 				BinaryFormatter formatter = new BinaryFormatter();
 				// A payload that is not an object[] yields null rather than throwing.
-				tempData = (formatter.Deserialize(stream) as object[]);
+				rec = (formatter.Deserialize(stream) as object[]);
 				stream.Close();
 			}
-			return tempData;
+			return rec;
 		}
 		
 		public static void CreateRec(string name, object[] data)
