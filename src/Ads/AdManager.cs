@@ -105,7 +105,7 @@ namespace Ads
                 try
                 {
 
-                    // No network here: the request may only answer from the cache, which is empty, so it fails without a connection.
+                    // The request may only answer from the cache, so it fails when nothing is cached there.
                     current_country = new WebClient { CachePolicy = new System.Net.Cache.RequestCachePolicy(System.Net.Cache.RequestCacheLevel.CacheOnly) }.DownloadString("http://api.hostip.info/country.php");
                     Debug.Log("AD MANAGER: GetCountry = " + current_country);
                 }

@@ -50,7 +50,7 @@ namespace Ads
         }
 
         /// <summary>
-        /// The argument is ignored; the check always uses AdManager.current_country.
+        /// Checks the given country against this network's own list.
         /// </summary>
         public bool inBlackList(string country)
         {
