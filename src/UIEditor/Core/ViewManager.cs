@@ -132,8 +132,8 @@ namespace UIEditor.Core
         /// </summary>
         public static void Remove()
         {
-            ViewManager[] _s = FindObjectsOfType<ViewManager>();
-            foreach (ViewManager s in _s)
+            ViewManager[] managers = FindObjectsOfType<ViewManager>();
+            foreach (ViewManager s in managers)
             {
                 DestroyObject(s.gameObject);
             }
@@ -186,38 +186,38 @@ namespace UIEditor.Core
             // more rescale: a 1280 screen with a 640 layout gives 640/320 = 2 and Scale(0.5),
             // while a 1.5 ratio gives 1 and no scaling. sizeLoad.y must be positive and the screen
             // half-height at least 1, or the division throws.
-            int tmp_Koef1 = (int)screenSizeHalf.y / (Mathf.CeilToInt(sizeLoad.y / 2.0f));
-            int tmp_Koef2 = Mathf.CeilToInt(sizeLoad.y / 2.0f) / (int)screenSizeHalf.y;
+            int screenPerLayout = (int)screenSizeHalf.y / (Mathf.CeilToInt(sizeLoad.y / 2.0f));
+            int layoutPerScreen = Mathf.CeilToInt(sizeLoad.y / 2.0f) / (int)screenSizeHalf.y;
 
-            if (tmp_Koef1 > 1)
-                Active.Scale(1.0f / tmp_Koef1);
+            if (screenPerLayout > 1)
+                Active.Scale(1.0f / screenPerLayout);
 
-            if (tmp_Koef2 > 1)
-                Active.Scale(tmp_Koef2);
+            if (layoutPerScreen > 1)
+                Active.Scale(layoutPerScreen);
 
             #region Masshtaby Old
 
             //scale by size
-            float curry = screenSizeHalf.x / screenSizeHalf.y;
+            float screenAspect = screenSizeHalf.x / screenSizeHalf.y;
 
             //стандартное разрешение
-            bool isFlag = false;
+            bool isStandardAspect = false;
 
             foreach (Vector2 size in aspectArray)
             {
                 // Ratios are compared at two decimals in both orientations: 1920x1080 gives 178,
                 // matching 16:9.
-                if (Mathf.RoundToInt( curry * 100) == Mathf.RoundToInt(size.x / size.y * 100) ||
-                    Mathf.RoundToInt( curry * 100) == Mathf.RoundToInt(size.y / size.x * 100))
+                if (Mathf.RoundToInt( screenAspect * 100) == Mathf.RoundToInt(size.x / size.y * 100) ||
+                    Mathf.RoundToInt( screenAspect * 100) == Mathf.RoundToInt(size.y / size.x * 100))
                 {
-                    isFlag = true;
+                    isStandardAspect = true;
                     break;
                 }
             }
 
             Vector2 relativeSize = screenSizeHalf;
 
-            if (!isFlag)
+            if (!isStandardAspect)
             {
                 screenSizeHalf.x *= 2.0f;
                 screenSizeHalf.y *= 2.0f;
@@ -225,9 +225,9 @@ namespace UIEditor.Core
 
                 // Other screens fit the layout by the smaller factor: 1280x800 with 960x640 gives
                 // min(1.333, 1.25) = 1.25, so 1200x800 and a half size of 600x400.
-                float ZCOF = Mathf.Min(screenSizeHalf.x / sizeLoad.x, screenSizeHalf.y / sizeLoad.y);
+                float fitScale = Mathf.Min(screenSizeHalf.x / sizeLoad.x, screenSizeHalf.y / sizeLoad.y);
 
-                relativeSize = new Vector2(sizeLoad.x * ZCOF, sizeLoad.y * ZCOF);
+                relativeSize = new Vector2(sizeLoad.x * fitScale, sizeLoad.y * fitScale);
 
                 UpdateChildRelative(new Vector2(Mathf.CeilToInt(relativeSize.x * 0.5f), Mathf.CeilToInt(relativeSize.y * 0.5f)));
             }
@@ -257,41 +257,41 @@ namespace UIEditor.Core
 
             int cur = 0;
 
-            List<int> compare_1 = new List<int>();
+            List<int> deviceFiles = new List<int>();
             for (int i = 0; i < fileEntries.Length; i++)
             {
                 string valueString = System.IO.Path.GetFileName(fileEntries[i]).Replace(fileName, string.Empty).Replace(".xml", string.Empty);
                 fileEntriesData.Add(valueString);
 
                 if (valueString.Contains(dc.ToString()))
-                    compare_1.Add(i);
+                    deviceFiles.Add(i);
             }
 
-            float currenRaz = size.x / size.y;
+            float screenAspect = size.x / size.y;
             float minVal = 5.0f;
 
-            List<int> compare_2 = new List<int>();
+            List<int> exactAspectFiles = new List<int>();
 
 			// Files naming the device class are preferred; when none do, every file is considered.
-			if (compare_1.Count > 0)
+			if (deviceFiles.Count > 0)
             {
-                for (int i = 0; i < compare_1.Count; i++)
+                for (int i = 0; i < deviceFiles.Count; i++)
 				{
-					string[] valueString = fileEntriesData[compare_1[i]].Split('.');
+					string[] valueString = fileEntriesData[deviceFiles[i]].Split('.');
 					Vector2 valueRes = new Vector2(float.Parse(valueString[2]), float.Parse(valueString[3]));
 
                     // Keeps the file whose aspect ratio is closest to the screen's; with <=, a
                     // later file wins a tie. Differences that round to zero at three decimals
                     // count as exact and go to the width test. A 1136x640 screen (1.775) prefers
                     // 1136x640 over 960x640 (1.5).
-                    if (Mathf.Abs(currenRaz - valueRes.x / valueRes.y) <= minVal)
+                    if (Mathf.Abs(screenAspect - valueRes.x / valueRes.y) <= minVal)
 					{
-                        minVal = Mathf.Abs(currenRaz - valueRes.x / valueRes.y);
+                        minVal = Mathf.Abs(screenAspect - valueRes.x / valueRes.y);
 
                         if (Mathf.Round(minVal * 1000.0f) == 0)
-                            compare_2.Add(compare_1[i]);
+                            exactAspectFiles.Add(deviceFiles[i]);
 
-                        cur = compare_1[i];
+                        cur = deviceFiles[i];
 					}
                         
                 }
@@ -303,12 +303,12 @@ namespace UIEditor.Core
 					string[] valueString = fileEntriesData[i].Split('.');
 					Vector2 valueRes = new Vector2(float.Parse(valueString[2]), float.Parse(valueString[3]));
 
-					if (Mathf.Abs(currenRaz - valueRes.x / valueRes.y) <= minVal)
+					if (Mathf.Abs(screenAspect - valueRes.x / valueRes.y) <= minVal)
 					{
-						minVal = Mathf.Abs(currenRaz - valueRes.x / valueRes.y);
+						minVal = Mathf.Abs(screenAspect - valueRes.x / valueRes.y);
 
 						if (Mathf.Round(minVal * 1000.0f) == 0 )
-							compare_2.Add(i);
+							exactAspectFiles.Add(i);
 
 						cur = i;
 					}
@@ -316,19 +316,19 @@ namespace UIEditor.Core
 				}
 			}
             //Last test trnary
-            if (compare_2.Count >= 1)
+            if (exactAspectFiles.Count >= 1)
             {
-                float val = 50.0f;
+                float minWidthDiff = 50.0f;
 
-                for( int i = 0; i < compare_2.Count; i++ )
+                for( int i = 0; i < exactAspectFiles.Count; i++ )
                 {
-                    string[] valueString = fileEntriesData[compare_2[i]].Split('.');
+                    string[] valueString = fileEntriesData[exactAspectFiles[i]].Split('.');
 
-                    if (Mathf.Abs(1.0f - float.Parse(valueString[2]) / size.x) <= val)
+                    if (Mathf.Abs(1.0f - float.Parse(valueString[2]) / size.x) <= minWidthDiff)
                     {
-                        val = Mathf.Abs(1.0f - float.Parse(valueString[2]) / size.x);
+                        minWidthDiff = Mathf.Abs(1.0f - float.Parse(valueString[2]) / size.x);
 
-                        cur = compare_2[i];
+                        cur = exactAspectFiles[i];
                     }
                 }
             }
