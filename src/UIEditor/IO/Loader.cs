@@ -94,11 +94,11 @@ namespace UIEditor.IO
             if (!pause)
             {
               
-                string cfile = InstantiateAssetBundle(_inboxPath);//Шаг 3 начинаем загрузку
-                if (cfile != null)
+                string loadedFile = InstantiateAssetBundle(_inboxPath);//Шаг 3 начинаем загрузку
+                if (loadedFile != null)
                 {
                     // The bundle is moved, and the inbox cleared, only when loading succeeded.
-                    Finder.Move(cfile, _schemesPath);
+                    Finder.Move(loadedFile, _schemesPath);
                     Finder.ClearDirectory(_inboxPath);  
                 }
             }

@@ -62,19 +62,19 @@ namespace UIEditor.Tools
         /// </summary>
         int FindIncorectPosition(Transform tr)
         {
-            int ret = 0;
+            int misalignedAxes = 0;
             // Skips the element itself, or it would always match its own position.
             int index = selectedObjects.FindIndex(go => { if (tr == go.transform) return false; return Mathf.CeilToInt(go.transform.position.x) == Mathf.CeilToInt(tr.position.x); });
             if(index == -1)
             {
-                ret++;
+                misalignedAxes++;
             }
             index = selectedObjects.FindIndex(go => { if (tr == go.transform) return false; return Mathf.CeilToInt(go.transform.position.y) == Mathf.CeilToInt(tr.position.y); });
             if (index == -1)
             {
-                ret += 2;
+                misalignedAxes += 2;
             }
-            return ret;
+            return misalignedAxes;
         }
 
         public void DrawLine(VisualNode vn,bool isSelect)
@@ -89,15 +89,15 @@ namespace UIEditor.Tools
             }
             if (selectedObjects.Count != 0 && showIncorectPosition)
             {
-                int flag = FindIncorectPosition(vn.transform);
-                if(flag != 0)
+                int misalignedAxes = FindIncorectPosition(vn.transform);
+                if(misalignedAxes != 0)
                 {
-                    // Flag 1 reds the vertical line through x; flag 2 reds the horizontal line
+                    // 1 reds the vertical line through x; 2 reds the horizontal line
                     // through y.
-                    if(flag == 1)
+                    if(misalignedAxes == 1)
                     {
                         DrawLinePosition(vn, Color.red, isSelect ? Color.green : Color.grey);
-                    }else if(flag == 2)
+                    }else if(misalignedAxes == 2)
                     {
                         DrawLinePosition(vn, isSelect ? Color.green : Color.grey, Color.red);
                     }else
