@@ -90,7 +90,7 @@ namespace UIEditor
 			protected void PrepareDirectoryViewer()
 			{
 				// The parent entry is left out only when the current path is empty.
-				bool gotoParent = _currentDirectory.Length == 0 ? true : false;
+				bool atRoot = _currentDirectory.Length == 0 ? true : false;
 				string currentDir = UIEditor.Util.Finder.GetLastDirectory( _currentDirectory );
 				( GetGUIBase( "LoadMenuWindow" ) as HUDWindow ).content.text = "/.." + currentDir;
 				
@@ -101,29 +101,29 @@ namespace UIEditor
 				System.Collections.Generic.List<string> contentText = new System.Collections.Generic.List<string>();
 				// One slot for the parent entry when present, then folders, then files, so a
 				// folder index is offset by that one slot.
-				GUIContent[] content = new GUIContent[( gotoParent ? 0 : 1 ) + directories.Length + files.Length];
+				GUIContent[] content = new GUIContent[( atRoot ? 0 : 1 ) + directories.Length + files.Length];
 				slg.m_itemRect.width = 300f;
 				// The list grows 30 pixels per entry; for example a parent entry, 2 folders and 3
 				// files give 180.
 				slg.m_itemRect.height = content.Length * 30f;
 				
-				if( false == gotoParent ) content[0] = new GUIContent("/..");
+				if( false == atRoot ) content[0] = new GUIContent("/..");
 					
 				for( int Ndx = 0; Ndx < directories.Length; ++Ndx )
 				{				
 					directories[Ndx] = directories[Ndx].Substring( directories[Ndx].LastIndexOf( '/' ) ).RemoveOccurance( "/" );
-					content[( gotoParent ? 0 : 1 ) + Ndx] = new GUIContent( directories[Ndx] );
+					content[( atRoot ? 0 : 1 ) + Ndx] = new GUIContent( directories[Ndx] );
 				}
 				
 				for( int Ndx = 0; Ndx < files.Length; ++Ndx )
 				{
 					files[Ndx] = System.IO.Path.GetFileName( files[Ndx] );
-					content[( gotoParent ? 0 : 1 ) + directories.Length + Ndx] = new GUIContent( files[Ndx] );
+					content[( atRoot ? 0 : 1 ) + directories.Length + Ndx] = new GUIContent( files[Ndx] );
 				}
 				
 				// Stored names line up index for index with the shown entries, with an empty
 				// string in the parent slot.
-				if( false == gotoParent ) contentText.Add( string.Empty );
+				if( false == atRoot ) contentText.Add( string.Empty );
 				contentText.AddRange( directories );
 				contentText.AddRange( files );
 				

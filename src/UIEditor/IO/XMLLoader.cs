@@ -232,9 +232,9 @@ public class XMLLoader : MonoBehaviour
 				component = parent.AddComponent (type);
             }
 
-            foreach (XmlNode tmp in element.ChildNodes)
+            foreach (XmlNode property in element.ChildNodes)
             {
-                ReadXmlProperty(tmp, component);
+                ReadXmlProperty(property, component);
             }
             if (component is IStorage)
             {
@@ -246,8 +246,8 @@ public class XMLLoader : MonoBehaviour
 			Debug.LogError("unsupport node name "+element.Name);
 			return parent;
 		}
-		foreach (XmlNode tmp in element.ChildNodes) {
-			ReadXmlNode (tmp,parentTransform);
+		foreach (XmlNode child in element.ChildNodes) {
+			ReadXmlNode (child,parentTransform);
 		}
 		return parentTransform;
 	}
@@ -293,13 +293,13 @@ public class XMLLoader : MonoBehaviour
 			else{
 				// Reuses the existing IMap instance to learn the key and value types, so the
 				// property must already be non-null.
-				var dicrionary = value as IMap;
-				var dl = new Dictionary<object,object>();
+				var map = value as IMap;
+				var entries = new Dictionary<object,object>();
 				foreach(XmlNode node in element.ChildNodes){
-					dl.Add(node.Attributes["Key"].Value.ConverToType(dicrionary.GetKeyType()),node.InnerText.ConverToType(dicrionary.GetValueType()));
+					entries.Add(node.Attributes["Key"].Value.ConverToType(map.GetKeyType()),node.InnerText.ConverToType(map.GetValueType()));
 				}
-				dicrionary.SetDictionary(dl);
-				reflect.TrySetValue(dicrionary);
+				map.SetDictionary(entries);
+				reflect.TrySetValue(map);
 			}
 		} else{
 			if(isObjectLink){
