@@ -466,9 +466,7 @@ namespace UIEditor.Util
 		public static string RemoveOccurance(this string str, string removeStr)
         {
             int n = str.IndexOf(removeStr);
-            var val = n < 0 ? str : str.Remove(n, removeStr.Length);
-
-            return val;
+            return n < 0 ? str : str.Remove(n, removeStr.Length);
         }
 
 		public static string RemoveSpecialCharacters(this string name)
@@ -487,9 +485,7 @@ namespace UIEditor.Util
             // Truncates at the first occurrence of fromStr. For example, "btn (Sprite)" with " "
             // gives "btn".
             int n = str.IndexOf(fromStr);
-            var val = n < 0 ? str : str.Remove(n, str.Length-n);
-
-            return val;
+            return n < 0 ? str : str.Remove(n, str.Length-n);
         }
 		
 		public static void SetLayer(this GameObject go, int layer)
