@@ -82,9 +82,9 @@ namespace UIEditor
                 bounds.y += 25;
 		    }
 
-            foreach (var dStructInfo in _showField)
+            foreach (var shownField in _showField)
             {
-                GUI.Label(bounds, dStructInfo.Key + " : " + dStructInfo.Value);
+                GUI.Label(bounds, shownField.Key + " : " + shownField.Value);
                 bounds.y += 25;
             }
 		}

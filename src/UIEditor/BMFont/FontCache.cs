@@ -148,12 +148,12 @@ namespace UIEditor.BMFont
          //Ищем подходящий квадрат
          int numX = 32;
          int numY = 32;
-         bool xG = false;
+         bool growX = false;
 
          // The 18% margin leaves room for packing waste.
          while (numX * numY < square * 1.18f)
          {
-            if (xG)
+            if (growX)
             {
                numX *= 2;
             }
@@ -161,7 +161,7 @@ namespace UIEditor.BMFont
             {
                numY *= 2;
             }
-            xG = !xG;
+            growX = !growX;
          }
 
          return new Vector2(numY, numX);

@@ -141,18 +141,18 @@ namespace UIEditor.BMFont
             }
             List<CharTexture> chars = new List<CharTexture>();
             List<int> emptyChars = new List<int>();
-            int j = 0;
+            int glyphCount = 0;
             foreach (char c in _text)
             {
                 if (c == ' ')
                 {
                     // Stores the count of glyphs seen before this space, so several spaces in a
                     // row share one index and each adds its own advance.
-                    emptyChars.Add(j);
+                    emptyChars.Add(glyphCount);
                     continue;
                 }
                 chars.Add(_font.GetCharTexture(c));
-                j++;
+                glyphCount++;
             }
 
             //Назначаем текстуру шрифта
