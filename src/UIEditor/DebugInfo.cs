@@ -112,8 +112,7 @@ namespace UIEditor
                 TouchProcessor.Instance.AddListener(this, 99);
             }
 
-            var val = new DebugStructInfo() { _object = _object, propertyPath = _path };
-            listField.Add(val);
+            listField.Add(new DebugStructInfo() { _object = _object, propertyPath = _path });
 		}
 
         #region "ITouchable"
