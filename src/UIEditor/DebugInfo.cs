@@ -82,9 +82,9 @@ namespace UIEditor
                 bounds.y += 25;
 		    }
 
-            foreach (var dStructInfo in _showField)
+            foreach (var shownField in _showField)
             {
-                GUI.Label(bounds, dStructInfo.Key + " : " + dStructInfo.Value);
+                GUI.Label(bounds, shownField.Key + " : " + shownField.Value);
                 bounds.y += 25;
             }
 		}
@@ -112,8 +112,7 @@ namespace UIEditor
                 TouchProcessor.Instance.AddListener(this, 99);
             }
 
-            var val = new DebugStructInfo() { _object = _object, propertyPath = _path };
-            listField.Add(val);
+            listField.Add(new DebugStructInfo() { _object = _object, propertyPath = _path });
 		}
 
         #region "ITouchable"
