@@ -208,10 +208,10 @@ namespace UIEditor.Node
 				// With zero length every position maps to start, so listeners are not told.
 				if(_lengthProgress != 0)
 				{
-					foreach(IProgress _pro in listListener)
+					foreach(IProgress listener in listListener)
 					{
-						if(_pro != null && _pro != this)
-							_pro.Progress = _progress;
+						if(listener != null && listener != this)
+							listener.Progress = _progress;
 					}
 				}
 				
@@ -385,20 +385,20 @@ namespace UIEditor.Node
 		/// Clamps a step so the position stays between start and end; returns false when clamped or
 		/// when the step is zero.
 		/// </summary>
-		private bool MoveByValue( float v, float limit, out float x)
+		private bool MoveByValue( float v, float currentPos, out float x)
 		{
 			if ( Mathf.Abs(v) > float.Epsilon )
 			{
 				int direct = _endPosition > _startPosition ? 1 : -1;
 				x = v;
-				if ( (limit + v) * direct > _endPosition * direct )
+				if ( (currentPos + v) * direct > _endPosition * direct )
 				{
-					x = (_endPosition - limit);
+					x = (_endPosition - currentPos);
 					return false;
 				}
-				else if( (limit + v) * direct < _startPosition * direct )
+				else if( (currentPos + v) * direct < _startPosition * direct )
 				{
-					x = (_startPosition - limit);
+					x = (_startPosition - currentPos);
 					return false;
 				}
 				
