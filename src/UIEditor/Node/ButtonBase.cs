@@ -111,16 +111,16 @@ namespace UIEditor.Node
 		/// </summary>
 		private View FindView ()
 		{
-			View tempSupport = GetComponent<View> ();
-			if (tempSupport != null) {
-				return tempSupport;
+			View ownView = GetComponent<View> ();
+			if (ownView != null) {
+				return ownView;
 			}
 
 			Transform t = transform;
 			while (t.parent != null) {
-				View find = t.parent.gameObject.GetComponent<View> ();
-				if (find != null) {
-					return find;
+				View parentView = t.parent.gameObject.GetComponent<View> ();
+				if (parentView != null) {
+					return parentView;
 				}
 				t = t.parent;
 			}
@@ -171,9 +171,9 @@ namespace UIEditor.Node
 		public Bounds GetBoundTouch (ButtonState bs)
 		{
 			if (boundTouchMap.IsValueSetForKey (bs)) {
-				Rect BoundTouch = boundTouchMap [bs];
-				Vector2 centerx = BoundTouch.center;
-				return new Bounds (centerx, new Vector2 (BoundTouch.width, BoundTouch.height));
+				Rect rect = boundTouchMap [bs];
+				Vector2 center = rect.center;
+				return new Bounds (center, new Vector2 (rect.width, rect.height));
 			}
 			return new Bounds (Vector2.zero, Vector2.zero);
 		}
