@@ -127,17 +127,17 @@ namespace UIEditor.Node
 				vertices[i] = vertices[i] - offset;
 			// Two triangles wound clockwise, so the quad faces the camera.
 			int[] triangles = new int[6] {	0, 1, 2,  0, 2, 3 };
-			MeshFilter mesh = gameObject.GetComponent<MeshFilter> ();
+			MeshFilter meshFilter = gameObject.GetComponent<MeshFilter> ();
 			_mesh = new Mesh { vertices = vertices, uv = uv, triangles = triangles };
-			mesh.mesh = _mesh;
+			meshFilter.mesh = _mesh;
 			return true;
 		}	
 		
 		//-------------------------------------------------------------
 		public static void SetLayer (GameObject go, int currLayer, int layer)
 		{
-			Render camera = go.GetComponent<Render> ();
-			if (camera != null) {
+			Render render = go.GetComponent<Render> ();
+			if (render != null) {
 				go.layer = currLayer;
 				if (layer == 0) {
 					layer = 8;
@@ -145,7 +145,7 @@ namespace UIEditor.Node
 					// Each nested Render moves one layer up from its parent's layer.
 					layer += 1;
 				}
-				camera.Camera.cullingMask = (1 << layer);
+				render.Camera.cullingMask = (1 << layer);
 			}
 			foreach (Transform child in go.transform) {
 				child.gameObject.layer = layer;
