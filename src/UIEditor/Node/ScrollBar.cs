@@ -262,7 +262,7 @@ namespace UIEditor.Node
 		///////////////////////////////////////////////////////		
 		public override bool TouchMove (Vector2 touchPoint)
 		{
-			if (MoveBy ((Vector2)(touchPoint - prevTouch))) {
+			if (MoveBy (touchPoint - prevTouch)) {
 				prevTouch = touchPoint;
 				return true;
 			} else {
