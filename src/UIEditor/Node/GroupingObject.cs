@@ -89,18 +89,18 @@ namespace UIEditor.Node
 
 		public void UpdateVisible(string state)
 		{
-			bool _v = listVisibleState.Contains(state);
+			bool visible = listVisibleState.Contains(state);
 
 			foreach(VisualNode _node in list)
 			{
 				if(_node != null)
 				{
-					_node.IsVisible = _v;
+					_node.IsVisible = visible;
 
 					// With OnlyOneVisible, only the first non-null node is shown and the rest are
 					// hidden.
-					if ( _v && OnlyOneVisible )
-						_v = false;
+					if ( visible && OnlyOneVisible )
+						visible = false;
 				}
 			}
 		}

@@ -92,9 +92,9 @@ namespace UIEditor.Node
 			un = listUnGroup;
 		}
 
-		public void RemoveState(string group)
+		public void RemoveState(string state)
 		{
-			listState.Remove(group);
+			listState.Remove(state);
 		}
 		
 		public string[] ListGroup{
