@@ -30,8 +30,8 @@ namespace UIEditor.Node
 			base.Initialize ();			
 			if (!CustomBoundRect) {
 				Bounds b = CalculationBound ();
-				foreach (ButtonState btates in Enum.GetValues(typeof(ButtonState))) {
-					SetBoundTouch (btates, b);
+				foreach (ButtonState buttonState in Enum.GetValues(typeof(ButtonState))) {
+					SetBoundTouch (buttonState, b);
 				}
 			}
 			return true;

@@ -43,9 +43,9 @@ namespace UIEditor.Node
 		protected void InitializeBoundTouch () 
 		{
 			if (!CustomBoundRect) {
-				foreach (ButtonState bstates in Enum.GetValues(typeof(ButtonState))) {
-					if (mapBodySprite.IsValueSetForKey (bstates)) {
-						ReCalculationBound (bstates);
+				foreach (ButtonState buttonState in Enum.GetValues(typeof(ButtonState))) {
+					if (mapBodySprite.IsValueSetForKey (buttonState)) {
+						ReCalculationBound (buttonState);
 					}
 				}
 			}

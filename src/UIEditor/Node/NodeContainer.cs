@@ -126,9 +126,9 @@ namespace UIEditor.Node
 
 			foreach (VisualNode element in _childVisual) {
 				bool find = false;
-				foreach (MonoBehaviour meb in element.gameObject.GetComponents(typeof(MonoBehaviour))) {
-					if (meb is ITouchable) {
-						childTouch.Add (meb);
+				foreach (MonoBehaviour mono in element.gameObject.GetComponents(typeof(MonoBehaviour))) {
+					if (mono is ITouchable) {
+						childTouch.Add (mono);
 						find = true;
 					}
 				}
