@@ -54,14 +54,14 @@ namespace UIEditor.Node
 			get { return _checkedState;}
 			set {
 				if (_checkedState != value) {
-				List<VisualNode> listID = GeListState (State, value);
-					if (listID != null) {
+				List<VisualNode> newList = GeListState (State, value);
+					if (newList != null) {
 						foreach (VisualNode element in GeListState(State, _checkedState) ?? new List<VisualNode> ()) {
 							if (element != null) {
 								element.IsVisible = false;
 							}
 						}
-						foreach (VisualNode element in listID) {
+						foreach (VisualNode element in newList) {
 							if (element != null) {
 								element.IsVisible = true;
 							}
