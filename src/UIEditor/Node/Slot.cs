@@ -80,9 +80,9 @@ namespace UIEditor.Node
 			List<GameObject> _listAllChildren = GetAllChildren(transform,false);
 			foreach(GameObject _child in _listAllChildren)
 			{
-				VisualNode _v = _child.GetComponent<VisualNode>();
-				if(_v != null)
-					listUnGroup.Add(_v);
+				VisualNode node = _child.GetComponent<VisualNode>();
+				if(node != null)
+					listUnGroup.Add(node);
 			}
 		}
 

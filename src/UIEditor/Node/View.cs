@@ -45,16 +45,16 @@ namespace UIEditor.Node
 				Act.IActionHandler _soundMan = ViewManager.Active.SoundManager;
 				if(!string.IsNullOrEmpty(value))
 				{
-					View _v = ViewManager.Active.GetViewById(value);
-					if(_v != null)
+					View view = ViewManager.Active.GetViewById(value);
+					if(view != null)
 					{
 						if(_gameMan != null)
-							_gameMan.StartCoroutine(_v.Id);
+							_gameMan.StartCoroutine(view.Id);
 						
 						if(_soundMan != null)
-							_soundMan.StartCoroutine(_v.Id);
+							_soundMan.StartCoroutine(view.Id);
 
-						_v.IsVisible = true;
+						view.IsVisible = true;
 
 						TrigSound();
 
@@ -131,9 +131,9 @@ namespace UIEditor.Node
 
 		public override void SetScaleDpi(float divscale)
 		{
-			foreach (VisualNode _v in _childVisual)
+			foreach (VisualNode child in _childVisual)
 			{
-				_v.SetScaleDpi(divscale);
+				child.SetScaleDpi(divscale);
 			}
 		}
 
