@@ -177,20 +177,20 @@ namespace UIEditor.Node
 						return -1;
 					}
 					return 1;});
-				int element;
-				for (element = 0; element < l.Count; element++) {
-					if (l[element].ZOrder < 0) {
+				int i;
+				for (i = 0; i < l.Count; i++) {
+					if (l[i].ZOrder < 0) {
 						index++;
-						SortingChildren(l[element].transform, ref index, sFunc);
+						SortingChildren(l[i].transform, ref index, sFunc);
 					} else {
 						break;
 					}
 				}
 				index++;
 				sFunc(t, index);
-				for ( ; element < l.Count; element++) {
+				for ( ; i < l.Count; i++) {
 					index++;
-					SortingChildren(l[element].transform, ref index, sFunc);
+					SortingChildren(l[i].transform, ref index, sFunc);
 				}
 			} else {
 				sFunc(t, index);
@@ -220,10 +220,10 @@ namespace UIEditor.Node
 					}
 					return 1;
 				});
-				int element;
-				for (element = 0; element < l.Count; element++) {
-					if (l [element].ZOrder < 0) {
-						sortedList.InsertRange(sortedList.Count, SortChildrenList(l [element].transform));
+				int i;
+				for (i = 0; i < l.Count; i++) {
+					if (l [i].ZOrder < 0) {
+						sortedList.InsertRange(sortedList.Count, SortChildrenList(l [i].transform));
 					} else {
 						break;
 					}
@@ -231,8 +231,8 @@ namespace UIEditor.Node
 				if (root != null) {
 					sortedList.Add (root);
 				}
-				for (; element < l.Count; element++) {
-					sortedList.InsertRange(sortedList.Count, SortChildrenList(l[element].transform));
+				for (; i < l.Count; i++) {
+					sortedList.InsertRange(sortedList.Count, SortChildrenList(l[i].transform));
 				}
 			}  else if (root != null) {
 				sortedList.Add (root);
