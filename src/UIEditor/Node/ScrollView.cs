@@ -364,15 +364,15 @@ namespace UIEditor.Node
 			// Direction makes the comparisons work whether end is above or below start.
 			int direct = _endPosition >= _startPosition ? 1 : -1;
 			Vector3 p = transform.localPosition;
-			float l = _orientation == ProgressOrientation.Horizontal ? p.x : p.y;
-			if ( l * direct >= _endPosition * direct )
+			float axisPosition = _orientation == ProgressOrientation.Horizontal ? p.x : p.y;
+			if ( axisPosition * direct >= _endPosition * direct )
 			{
 				if ( _orientation == ProgressOrientation.Horizontal )
 					transform.localPosition = new Vector3(_endPosition,p.y,p.z);
 				else
 					transform.localPosition = new Vector3(p.x,_endPosition,p.z);
 			}
-			else if ( l * direct <= _startPosition * direct )
+			else if ( axisPosition * direct <= _startPosition * direct )
 			{
 				if ( _orientation == ProgressOrientation.Horizontal )
 					transform.localPosition = new Vector3(_startPosition,p.y,p.z);
