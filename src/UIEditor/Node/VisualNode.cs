@@ -140,9 +140,9 @@ namespace UIEditor.Node
 			// The list is rebuilt from scratch. An object with several VisualNode components adds
 			// each of them.
 			_childVisual.Clear ();
-			List<GameObject> child = NodeContainer.GetAllChildren (transform, false);
-			foreach (GameObject child_obj in child) {
-				foreach (MonoBehaviour mono in child_obj.GetComponents(typeof(MonoBehaviour))) {
+			List<GameObject> children = NodeContainer.GetAllChildren (transform, false);
+			foreach (GameObject child in children) {
+				foreach (MonoBehaviour mono in child.GetComponents(typeof(MonoBehaviour))) {
 					if (mono is VisualNode)
 						_childVisual.Add ((VisualNode)mono);
 				}
