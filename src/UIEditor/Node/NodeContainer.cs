@@ -161,10 +161,10 @@ namespace UIEditor.Node
 		/// </summary>
 		public static void SortingChildren (Transform t, ref int index, sortingFunc sFunc)
 		{
-			List<GameObject> go = GetAllChildren (t, false);
-			if (go != null && go.Count > 0) {
+			List<GameObject> children = GetAllChildren (t, false);
+			if (children != null && children.Count > 0) {
 				List<VisualNode> l = new List<VisualNode>();
-				foreach (GameObject child in go) {
+				foreach (GameObject child in children) {
 					VisualNode vn = child.GetComponent<VisualNode>();
 					if (vn != null){
 						l.Add(vn);
@@ -201,12 +201,12 @@ namespace UIEditor.Node
 
 		public static List<VisualNode> SortChildrenList (Transform t)
 		{
-			List<GameObject> go = GetAllChildren (t, false);
+			List<GameObject> children = GetAllChildren (t, false);
 			VisualNode root = t.GetComponent<VisualNode>();
 			List<VisualNode> sortedList = new List<VisualNode>();
-			if (go != null && go.Count > 0) {
+			if (children != null && children.Count > 0) {
 				List<VisualNode> l = new List<VisualNode> ();
-				foreach (GameObject child in go) {
+				foreach (GameObject child in children) {
 					VisualNode vn = child.GetComponent<VisualNode> ();
 					if (vn != null) {
 						l.Add (vn);
