@@ -126,9 +126,9 @@ namespace UIEditor.Node
 
 			foreach (VisualNode element in _childVisual) {
 				bool find = false;
-				foreach (MonoBehaviour meb in element.gameObject.GetComponents(typeof(MonoBehaviour))) {
-					if (meb is ITouchable) {
-						childTouch.Add (meb);
+				foreach (MonoBehaviour mono in element.gameObject.GetComponents(typeof(MonoBehaviour))) {
+					if (mono is ITouchable) {
+						childTouch.Add (mono);
 						find = true;
 					}
 				}
@@ -161,10 +161,10 @@ namespace UIEditor.Node
 		/// </summary>
 		public static void SortingChildren (Transform t, ref int index, sortingFunc sFunc)
 		{
-			List<GameObject> go = GetAllChildren (t, false);
-			if (go != null && go.Count > 0) {
+			List<GameObject> children = GetAllChildren (t, false);
+			if (children != null && children.Count > 0) {
 				List<VisualNode> l = new List<VisualNode>();
-				foreach (GameObject child in go) {
+				foreach (GameObject child in children) {
 					VisualNode vn = child.GetComponent<VisualNode>();
 					if (vn != null){
 						l.Add(vn);
@@ -177,20 +177,20 @@ namespace UIEditor.Node
 						return -1;
 					}
 					return 1;});
-				int element;
-				for (element = 0; element < l.Count; element++) {
-					if (l[element].ZOrder < 0) {
+				int i;
+				for (i = 0; i < l.Count; i++) {
+					if (l[i].ZOrder < 0) {
 						index++;
-						SortingChildren(l[element].transform, ref index, sFunc);
+						SortingChildren(l[i].transform, ref index, sFunc);
 					} else {
 						break;
 					}
 				}
 				index++;
 				sFunc(t, index);
-				for ( ; element < l.Count; element++) {
+				for ( ; i < l.Count; i++) {
 					index++;
-					SortingChildren(l[element].transform, ref index, sFunc);
+					SortingChildren(l[i].transform, ref index, sFunc);
 				}
 			} else {
 				sFunc(t, index);
@@ -201,12 +201,12 @@ namespace UIEditor.Node
 
 		public static List<VisualNode> SortChildrenList (Transform t)
 		{
-			List<GameObject> go = GetAllChildren (t, false);
+			List<GameObject> children = GetAllChildren (t, false);
 			VisualNode root = t.GetComponent<VisualNode>();
 			List<VisualNode> sortedList = new List<VisualNode>();
-			if (go != null && go.Count > 0) {
+			if (children != null && children.Count > 0) {
 				List<VisualNode> l = new List<VisualNode> ();
-				foreach (GameObject child in go) {
+				foreach (GameObject child in children) {
 					VisualNode vn = child.GetComponent<VisualNode> ();
 					if (vn != null) {
 						l.Add (vn);
@@ -220,10 +220,10 @@ namespace UIEditor.Node
 					}
 					return 1;
 				});
-				int element;
-				for (element = 0; element < l.Count; element++) {
-					if (l [element].ZOrder < 0) {
-						sortedList.InsertRange(sortedList.Count, SortChildrenList(l [element].transform));
+				int i;
+				for (i = 0; i < l.Count; i++) {
+					if (l [i].ZOrder < 0) {
+						sortedList.InsertRange(sortedList.Count, SortChildrenList(l [i].transform));
 					} else {
 						break;
 					}
@@ -231,8 +231,8 @@ namespace UIEditor.Node
 				if (root != null) {
 					sortedList.Add (root);
 				}
-				for (; element < l.Count; element++) {
-					sortedList.InsertRange(sortedList.Count, SortChildrenList(l[element].transform));
+				for (; i < l.Count; i++) {
+					sortedList.InsertRange(sortedList.Count, SortChildrenList(l[i].transform));
 				}
 			}  else if (root != null) {
 				sortedList.Add (root);

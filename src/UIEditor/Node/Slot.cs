@@ -80,9 +80,9 @@ namespace UIEditor.Node
 			List<GameObject> _listAllChildren = GetAllChildren(transform,false);
 			foreach(GameObject _child in _listAllChildren)
 			{
-				VisualNode _v = _child.GetComponent<VisualNode>();
-				if(_v != null)
-					listUnGroup.Add(_v);
+				VisualNode node = _child.GetComponent<VisualNode>();
+				if(node != null)
+					listUnGroup.Add(node);
 			}
 		}
 
@@ -92,9 +92,9 @@ namespace UIEditor.Node
 			un = listUnGroup;
 		}
 
-		public void RemoveState(string group)
+		public void RemoveState(string state)
 		{
-			listState.Remove(group);
+			listState.Remove(state);
 		}
 		
 		public string[] ListGroup{
