@@ -222,15 +222,15 @@ public class MissionControler : MonoBehaviour {
 
     public Mission GenerateNewComboMission(int i) {
         int numRan = (int)Random.Range(1.5f, 2.5f);
-        int num = (int)Random.Range(1.5f, 6.5f);
+        int comboStep = (int)Random.Range(1.5f, 6.5f);
         Mission mission = new Mission();
         mission.type = MissionType.combo;
         mission.number = i;
         // numRan 1 gives 1 coin and numRan 2 gives 3 coins, because 1.5 and 3.0 are truncated.
         mission.coinsReward = (int)(numRan * 1.5f);
-        mission.needNumber = combo_numbers[numRan - 1, num - 1];
+        mission.needNumber = combo_numbers[numRan - 1, comboStep - 1];
         // The combo multiplier is 11 to 16. Harder rows need more combos.
-        mission.needLevel = 10 + num;
+        mission.needLevel = 10 + comboStep;
         mission.isComplete = false;
         Combo_MissionStatus.color = new Color(0.6f, 0.6f, 0.6f, 0.3f);
         Combo_MissionReward.sizeDelta = new Vector2(66 * mission.coinsReward, Combo_MissionReward.sizeDelta.y);
@@ -270,18 +270,18 @@ public class MissionControler : MonoBehaviour {
         mission.isComplete = false;
         mission.idleItemNumber = idleItemNumber[randomId];
         float curPrice = curItemPrice[mission.idleItemNumber];
-        int i2 = 1;
+        int purchaseCount = 1;
         // Counts how many further purchases of the item, with the price growing by PriceCoef^n,
         // are needed before their total reaches the next cell level-up price. The count is capped
         // at maxIdleNeedNumber.
         while (curPrice < curCellPrice) {
             curPrice += curItemPrice[mission.idleItemNumber] * Mathf.
-                Pow(Shop.Instance.devicesItems[mission.idleItemNumber].PriceCoef, i2);
-            ++i2;
+                Pow(Shop.Instance.devicesItems[mission.idleItemNumber].PriceCoef, purchaseCount);
+            ++purchaseCount;
         }
-        if (i2 > maxIdleNeedNumber)
-            i2 = maxIdleNeedNumber;
-        mission.needNumber = i2;
+        if (purchaseCount > maxIdleNeedNumber)
+            purchaseCount = maxIdleNeedNumber;
+        mission.needNumber = purchaseCount;
         mission.needLevel = Shop.Instance.devicesItems[mission.idleItemNumber].GetCurLevel() + mission.needNumber;
         IdleItem_MissionStatus.color = new Color(0.6f, 0.6f, 0.6f, 0.3f);
         IdleItem_MissionReward.sizeDelta = new Vector2(66 * mission.coinsReward, IdleItem_MissionReward.sizeDelta.y);
