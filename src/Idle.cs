@@ -172,10 +172,10 @@ public class Idle : MonoBehaviour {
     }
 
     public void SetIdleTime() {
-        DateTime eee = DateTime.UtcNow;
+        DateTime now = DateTime.UtcNow;
         // The time is stored as invariant-culture DateTime text and read back the same way, so a
         // change of the device's language or region between the two does not matter.
-        PlayerPrefs.SetString("idleStartTime", eee.ToString(CultureInfo.InvariantCulture));
+        PlayerPrefs.SetString("idleStartTime", now.ToString(CultureInfo.InvariantCulture));
         PlayerPrefs.SetFloat("idleCurEnergy", Constant.byteEnergyCurValue);
     }
 
