@@ -151,7 +151,7 @@ public class TestView:MonoBehaviour
 		ActionStorer.Instance().LoadAsset();
 	}
 
-	void TestAction(ICall bb){
-		Debug.Log("TestAction " + bb);
+	void TestAction(ICall call){
+		Debug.Log("TestAction " + call);
 	}
 }
