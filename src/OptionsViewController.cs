@@ -79,10 +79,10 @@ public class OptionsViewController : MonoBehaviour
 		// Authentication is asynchronous, so the achievements UI is requested once it succeeds.
 		if (!Social.localUser.authenticated)
 		{
-			Social.localUser.Authenticate((bool callback) =>
+			Social.localUser.Authenticate((bool success) =>
 			{
-				Debug.Log("User Authenticate: " +  callback ); 
-				if (callback) Social.ShowAchievementsUI ();
+				Debug.Log("User Authenticate: " +  success ); 
+				if (success) Social.ShowAchievementsUI ();
 			});
 		}
 		else
