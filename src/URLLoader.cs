@@ -113,16 +113,16 @@ internal class URLLoader : MonoBehaviour
     {
         // Percentage 0..100, so _progressDif of 0.1 means a report at most every 0.1 percentage
         // points.
-        float temp = ((float) _bytesLoaded/(float) _bytesTotal)*100;
+        float percent = ((float) _bytesLoaded/(float) _bytesTotal)*100;
 
         if (finished)
         {
             OnStatusChange(LoaderStatus.DONE, "100% Completed");
         }
-        else if (temp - Progress >= _progressDif)
+        else if (percent - Progress >= _progressDif)
         {
-            OnStatusChange(LoaderStatus.PROGRESS, String.Format("{0}%", temp.ToString("0.0")));
-            _progress = temp;
+            OnStatusChange(LoaderStatus.PROGRESS, String.Format("{0}%", percent.ToString("0.0")));
+            _progress = percent;
         }
     }
 
