@@ -153,14 +153,14 @@ public class Shop : MonoBehaviour
 	/// </summary>
 	public float GetByteSpeed()
 	{
-		float sspeed = 0f;
+		float byteSpeed = 0f;
 
 		for(int i=0;i<devicesItems.Count;i++)
 		{
-			sspeed += devicesItems[i].GetCurValue();
+			byteSpeed += devicesItems[i].GetCurValue();
 		}
 
-		return sspeed;
+		return byteSpeed;
 	}
 	public float GetByteEnergy()
 	{
