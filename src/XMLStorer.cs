@@ -67,9 +67,9 @@ public class XMLStorer
             }
         }
 
-        XmlElement propertyComponent = AddNode(ref rootElem, "Component");
+        XmlElement componentElement = AddNode(ref rootElem, "Component");
         Type objectType = component.GetType();
-        AddAttribute(ref propertyComponent, "Name", objectType.Name);
+        AddAttribute(ref componentElement, "Name", objectType.Name);
         
 
         foreach (System.Reflection.PropertyInfo property in Reflection.FindProperties(component))
@@ -85,7 +85,7 @@ public class XMLStorer
             {
                 continue;
             }
-            XmlElement element = AddNode(ref propertyComponent, "Property");
+            XmlElement element = AddNode(ref componentElement, "Property");
             AddAttribute(ref element, "Name", property.Name);
             this.ParseValue(ref element, value);
         }
@@ -123,9 +123,9 @@ public class XMLStorer
 	}
 
 	private void AddAttribute(ref XmlElement elem, string name, string value){
-		XmlAttribute emptyAttribute = _doc.CreateAttribute (name);
-		emptyAttribute.Value = value;
-		elem.Attributes.Append (emptyAttribute);
+		XmlAttribute attribute = _doc.CreateAttribute (name);
+		attribute.Value = value;
+		elem.Attributes.Append (attribute);
 	}
 
 	private XmlElement AddNode(ref XmlElement parent,string name){
@@ -147,14 +147,14 @@ public class XMLStorer
 		Component[] comps;
 		comps = transform.GetComponents(typeof(Component));
 
-		XmlElement propertyNode = AddNode(ref rootElem, "GameObject");
-		AddAttribute (ref propertyNode, "Name",transform.name);
+		XmlElement gameObjectElement = AddNode(ref rootElem, "GameObject");
+		AddAttribute (ref gameObjectElement, "Name",transform.name);
 		foreach (Component component in comps) {
-			ParseComponent (ref propertyNode, component);
+			ParseComponent (ref gameObjectElement, component);
 		}
 		
 		foreach (Transform child in transform) {
-			Store(ref propertyNode, child);
+			Store(ref gameObjectElement, child);
 		}    
 	}
 }
