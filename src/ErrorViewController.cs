@@ -16,11 +16,11 @@ public class ErrorViewController : MonoBehaviour {
 	/// Text1 holds the title and Text2 and Text3 the two message lines. The view is shown only
 	/// after all three are filled.
 	/// </summary>
-	public void ShowError(string title, string text1, string text2)
+	public void ShowError(string title, string firstLine, string secondLine)
 	{
 		Text1.text = title;
-		Text2.text = text1;
-		Text3.text = text2;
+		Text2.text = firstLine;
+		Text3.text = secondLine;
 		SetViewVisible(true);
 	}
 
