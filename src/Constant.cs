@@ -269,19 +269,19 @@ public static class Constant
 		switch (hintName)
 		{
 			case "UNDO":
-				return 1;
+				return (int) HintType.Undo;
 			case "CREATE":
-				return 2;
+				return (int) HintType.Create;
 			case "DELETE":
-				return 3;
+				return (int) HintType.Delete;
 			case "DRIP CELL":
-				return 4;
+				return (int) HintType.Drip;
 			case "SWAP":
-				return 5;
+				return (int) HintType.Swap;
 			case "LVL-UP CELL":
-				return 6;
+				return (int) HintType.LevelUp;
 			case "BOOSTER":
-				return 7;
+				return (int) HintType.Booster;
 			default:
 				return 0;
 		}
