@@ -566,8 +566,7 @@ public static class Constant
 		}
 		// Only level % 10 picks the number, so the shown value cycles 1..512 every ten levels.
 		// Example: level 23 gives 2^3 = 8.
-		int num = (int) Mathf.Pow(2, level % 10);
-		return num.ToString();
+		return ((int) Mathf.Pow(2, level % 10)).ToString();
 	}
 
 	/// <summary>
