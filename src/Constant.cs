@@ -584,50 +584,50 @@ public static class Constant
 		// every smaller one or it can never be reached.
 		if (level >= 110)
 		{
-			return (num) + "βB";
+			return num + "βB";
 		}
 		if (level >= 100)
 		{
-			return (num) + "αB";
+			return num + "αB";
 		}
 		if (level >= 90)
 		{
-			return (num) + "XB";
+			return num + "XB";
 		}
 		if (level >= 80)
 		{
-			return (num) + "YB";
+			return num + "YB";
 		}
 		if (level >= 70)
 		{
-			return (num) + "ZB";
+			return num + "ZB";
 		}
 		if (level >= 60)
 		{
-			return (num) + "EB";
+			return num + "EB";
 		}
 		if (level >= 50)
 		{
-			return (num) + "PB";
+			return num + "PB";
 		}
 		if (level >= 40)
 		{
-			return (num) + "TB";
+			return num + "TB";
 		}
 		if (level >= 30)
 		{
-			return (num) + "GB";
+			return num + "GB";
 		}
 		if (level >= 20)
 		{
-			return (num) + "MB";
+			return num + "MB";
 		}
 		if (level >= 10)
 		{
-			return (num) + "KB";
+			return num + "KB";
 		}
 		// Levels 0..9 get no unit suffix here, while ConvertLevelToBytes returns "Byte" for them.
-		return (num).ToString();
+		return num.ToString();
 	}
 
 	/// <summary>
