@@ -579,55 +579,55 @@ public static class Constant
 		{
 			return string.Empty;
 		}
-		int num = (int)Mathf.Pow(2, level % 10);
+		int number = (int)Mathf.Pow(2, level % 10);
 		// The checks run from the highest threshold down, so a new unit has to be added above
 		// every smaller one or it can never be reached.
 		if (level >= 110)
 		{
-			return num + "βB";
+			return number + "βB";
 		}
 		if (level >= 100)
 		{
-			return num + "αB";
+			return number + "αB";
 		}
 		if (level >= 90)
 		{
-			return num + "XB";
+			return number + "XB";
 		}
 		if (level >= 80)
 		{
-			return num + "YB";
+			return number + "YB";
 		}
 		if (level >= 70)
 		{
-			return num + "ZB";
+			return number + "ZB";
 		}
 		if (level >= 60)
 		{
-			return num + "EB";
+			return number + "EB";
 		}
 		if (level >= 50)
 		{
-			return num + "PB";
+			return number + "PB";
 		}
 		if (level >= 40)
 		{
-			return num + "TB";
+			return number + "TB";
 		}
 		if (level >= 30)
 		{
-			return num + "GB";
+			return number + "GB";
 		}
 		if (level >= 20)
 		{
-			return num + "MB";
+			return number + "MB";
 		}
 		if (level >= 10)
 		{
-			return num + "KB";
+			return number + "KB";
 		}
 		// Levels 0..9 get no unit suffix here, while ConvertLevelToBytes returns "Byte" for them.
-		return num.ToString();
+		return number.ToString();
 	}
 
 	/// <summary>
