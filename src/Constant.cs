@@ -917,8 +917,8 @@ public static class Constant
 	public static string ConvertTimeHHMMSS(long time)
 	{
 		// time / 3600 is long division, so the floor is already applied before FloorToInt.
-		long hours = (long)Mathf.FloorToInt(time / 3600);
-		long mins = (long)Mathf.FloorToInt((time - hours * 3600) / 60);
+		long hours = Mathf.FloorToInt(time / 3600);
+		long mins = Mathf.FloorToInt((time - hours * 3600) / 60);
 		long secs = time - hours * 3600 - mins * 60;
 
 		string hoursText = hours.ToString();
@@ -948,8 +948,8 @@ public static class Constant
     /// </summary>
     public static string ConvertTimeHHMM(long time)
     {
-        long hours = (long)Mathf.FloorToInt(time / 3600);
-        long mins = (long)Mathf.FloorToInt((time - hours * 3600) / 60);
+        long hours = Mathf.FloorToInt(time / 3600);
+        long mins = Mathf.FloorToInt((time - hours * 3600) / 60);
         long secs = time - hours * 3600 - mins * 60;
 
         string hoursText = hours.ToString();
