@@ -858,11 +858,11 @@ public static class Constant
 
 	/// <summary>
 	/// Large scores are truncated to a multiple of a power of 1024 before the multiply, so the
-	/// result is coarse. Example: 2^45 gives t1 = 2^25, times 2^20 = 2^45.
+	/// result is coarse. Example: 2^45 gives units = 2^25, times 2^20 = 2^45.
 	/// </summary>
 	public static long ConvertFloatToLong(float score)
 	{
-		int t1 = 0;
+		int units = 0;
 		long res = 0;
 
 		if (score >= Mathf.Pow(2, 30))
@@ -875,28 +875,28 @@ public static class Constant
 			}
 			else if (score >= Mathf.Pow(2, 60))
 			{
-				// t1 is an int. For scores below 2^63 the quotient stays under 2^23, so the cast
+				// units is an int. For scores below 2^63 the quotient stays under 2^23, so the cast
 				// fits.
-				t1 =  (int)(score/1099511627776);
-                res = t1 * 1024L * 1024L * 1024L * 1024L;
+				units =  (int)(score/1099511627776);
+                res = units * 1024L * 1024L * 1024L * 1024L;
 				return res;
 			}
 			else if (score >= Mathf.Pow(2, 50))
 			{
-				t1 = (int)(score/1073741824);
-				res = t1 * 1024L * 1024L * 1024L;
+				units = (int)(score/1073741824);
+				res = units * 1024L * 1024L * 1024L;
 				return res;
 			}
 			else if (score >= Mathf.Pow(2, 40))
 			{
-				t1 = (int)(score/1048576);
-				res = t1 * 1024L * 1024L;
+				units = (int)(score/1048576);
+				res = units * 1024L * 1024L;
 				return res;
 			}
 			else if (score >= Mathf.Pow(2, 30))
 			{
-				t1 = (int)(score/1024);
-				res = t1 * 1024L;
+				units = (int)(score/1024);
+				res = units * 1024L;
 				return res;
 			}
 			return res;
@@ -904,8 +904,8 @@ public static class Constant
 		else
 		{
 			// Below 2^30 the value fits in an int. The cast drops the fraction without rounding.
-			t1 = (int) (score);
-			res = t1;
+			units = (int) (score);
+			res = units;
 			return res;
 		}
 	}
