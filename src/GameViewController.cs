@@ -40,7 +40,7 @@ public class GameViewController : MonoBehaviour
         if (isDouble)
         {
 			// Hint slot 7 is the booster button. This only runs while the booster is active.
-			Vector3 scale = GameManager.main_VC.hint_VC.hint[7].mask.GetComponent<RectTransform>().localScale;
+			Vector3 scale = GameManager.main_VC.hint_VC.hint[(int) HintType.Booster].mask.GetComponent<RectTransform>().localScale;
             if (GameTimer.GetTimer(Constant.hintDuobleId) != null)
             {
 
@@ -55,7 +55,7 @@ public class GameViewController : MonoBehaviour
             {
                 scale.y = 1;
             }
-			GameManager.main_VC.hint_VC.hint[7].mask.GetComponent<RectTransform>().localScale = scale;
+			GameManager.main_VC.hint_VC.hint[(int) HintType.Booster].mask.GetComponent<RectTransform>().localScale = scale;
         }
 
         if (Input.GetKeyUp(KeyCode.Escape))
