@@ -176,11 +176,10 @@ public class GridSettings : MonoBehaviour
     public void SetNewSize(int w, int h)
     {
         // Each side is clamped to 1..20 cells.
-        float size1 = Mathf.Clamp(w, 1, 20); 
-        float size2 = Mathf.Clamp(h, 1, 20);
-        var v = new Vector2(size1, size2);
+        float columns = Mathf.Clamp(w, 1, 20); 
+        float rows = Mathf.Clamp(h, 1, 20);
 
-        grid.SetSize(v);
+        grid.SetSize(new Vector2(columns, rows));
         // elements shares the grid's cell list, so the index math below follows the grid's current
         // shape.
         elements = grid.Cells;
