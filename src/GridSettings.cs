@@ -176,8 +176,8 @@ public class GridSettings : MonoBehaviour
     public void SetNewSize(int w, int h)
     {
         // Each side is clamped to 1..20 cells.
-        float columns = Mathf.Clamp(w, 1, 20); 
-        float rows = Mathf.Clamp(h, 1, 20);
+        float columns = Mathf.Clamp(w, 1, Constant.maxGridx); 
+        float rows = Mathf.Clamp(h, 1, Constant.maxGridy);
 
         grid.SetSize(new Vector2(columns, rows));
         // elements shares the grid's cell list, so the index math below follows the grid's current
