@@ -48,7 +48,7 @@ public class GameViewController : MonoBehaviour
 				// interval counts down from hintDuobleTime. For example, with a total time of 60
 				// and 15 remaining, scale.y is 0.75. Once the timer is gone, the mask is held at
 				// full height.
-				scale.y = (((float)Constant.hintDuobleTime - (float)GameTimer.GetTimer(Constant.hintDuobleId).interval ) / ((float)Constant.hintDuobleTime));
+				scale.y = (((float)Constant.hintDuobleTime - GameTimer.GetTimer(Constant.hintDuobleId).interval ) / ((float)Constant.hintDuobleTime));
 
             }
             else
