@@ -14,8 +14,8 @@ public class GMModulesMngr : MonoBehaviour
 			FuseBoxx.enableLogs = true;
 			// Both handlers are added before StartSession so neither misses session start. They
 			// run in the order added, so progress is configured first.
-			FuseBoxx.SessionStartAction = (Action)Delegate.Combine(FuseBoxx.SessionStartAction, new Action(GMDataMngr.SyncTool.ConfigureProgressFromServer));
-			FuseBoxx.SessionStartAction = (Action)Delegate.Combine(FuseBoxx.SessionStartAction, new Action(GMDataMngr.SyncTool.StartCheckAdvertisementKeys));
+			FuseBoxx.SessionStartAction += GMDataMngr.SyncTool.ConfigureProgressFromServer;
+			FuseBoxx.SessionStartAction += GMDataMngr.SyncTool.StartCheckAdvertisementKeys;
 
 			FuseBoxx.StartSession(FuseBoxxApiString);
 		}
